@@ -52,7 +52,7 @@ public class CAniClipData
             m_GOFCIAD.m_SpriteRenderer.sortingLayerName = m_Root.m_SortingLayerName;
         }
 
-        if (m_Root.m_LoadType == CAniClipManager.eLoadType.PARTS)
+        if (m_Root.m_LoadType == CAniClipManager.LoadType.PARTS)
             m_GOFCIAD.m_GameObject.SetActive(bIsVisible);
     }
 	public void InitFrameAndChild()

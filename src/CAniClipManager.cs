@@ -1142,7 +1142,8 @@ public class CAniClipManager : MonoBehaviour
     public enum LoadType
     {
         HERO,
-        ETC
+        ETC,
+        PARTS
     }
 
     public void SetData(string str)

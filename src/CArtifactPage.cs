@@ -57,9 +57,9 @@ public class CArtifactPage : CMainPageBase
 
     public void OnCraftOkCallback()
     {
-        // Random.Range with int arguments excludes the max, so +1 makes ARTIFACT_11 possible. The
+        // Random.Range with int arguments excludes the max, so +1 makes TIMER possible. The
         // range starts at type 0.
-        CArtifactBase info = CItemFactory.CreateArtifact((CArtifactBase.eArtifactType)UnityEngine.Random.Range(0,(int)CArtifactBase.eArtifactType.ARTIFACT_11+1),CArtifactBase.eGrade.NORMAL);
+        CArtifactBase info = CItemFactory.CreateArtifact((CArtifactBase.eArtifactType)UnityEngine.Random.Range(0,(int)CArtifactBase.eArtifactType.TIMER+1));
         // Price grows by 2 per owned artifact, capped at 50: 0 owned -> 4, 10 -> 24, 23 or more ->
         // 50. Computed before AddArtifact, so it matches the price CalPrice displayed. Keep the
         // two formulas equal.

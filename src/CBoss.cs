@@ -26,7 +26,7 @@ public class CBoss : CEnemyBase
         if (ntemp < CConstValues.EpicChance)
         {
             // Vibrates only while the VIBRATION option is false.
-            if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.VIBRATION])
+            if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.VIB])
             {
                 Handheld.Vibrate();
             }

@@ -1185,7 +1185,7 @@ public class CGameInfo
     /// Every drop is counted in the dive popup before any auto-break or capacity check, so dropped
     /// or broken items are counted too.
     /// </summary>
-    public void AddGear(CGearInfo data, bool bIsFromShop)
+    public void AddGear(CGearInfo data, bool bIsFromShop = false)
     {
         switch (data.m_Grade)
         {
@@ -1246,7 +1246,7 @@ public class CGameInfo
         m_GearList[(int)data.m_Type].Add(data);
     }
 
-    public void AddRing(CRingInfo info, bool bisFromShop)
+    public void AddRing(CRingInfo info, bool bisFromShop = false)
     {
         // The ring capacity reuses MaxGearCount.
         if (m_RingList.Count >= MaxGearCount && !bisFromShop)
@@ -1447,5 +1447,54 @@ public class CGameInfo
         DEFENCE,
         GOLD,
         MAX,
+    }
+
+    /// <summary>
+    /// The 37 slots of m_Achievement, in the order of the "achievement" sheet rows and the
+    /// achievement{N}label texts; START, REWARD and CLEAR are the states kept in a slot.
+    /// </summary>
+    public enum eAchievement
+    {
+        STAGE1_REACH = 0,
+        STAGE2_REACH,
+        STAGE3_REACH,
+        STAGE4_REACH,
+        STAGE5_REACH,
+        STAGE6_REACH,
+        STAGE7_REACH,
+        STAGE8_REACH,
+        STAGE9_REACH,
+        STAGE10_REACH,
+        STAGE11_REACH,
+        STAGE12_REACH,
+        ATTACK_RAISE1,
+        ATTACK_RAISE2,
+        ATTACK_RAISE3,
+        ATTACK_RAISE4,
+        AGILITY_RAISE1,
+        AGILITY_RAISE2,
+        AGILITY_RAISE3,
+        AGILITY_RAISE4,
+        SPEED_RAISE,
+        CRITICAL_RAISE1,
+        CRITICAL_RAISE2,
+        CRITICAL_RAISE3,
+        CRITICAL_RAISE4,
+        DEFENCE_RAISE1,
+        DEFENCE_RAISE2,
+        DEFENCE_RAISE3,
+        DEFENCE_RAISE4,
+        ARTIFACT1,
+        ARTIFACT2,
+        ARTIFACT3,
+        PET1,
+        BLOCK1,
+        BLOCK2,
+        BLOCK3,
+        BLOCK4,
+
+        START = 0,
+        REWARD,
+        CLEAR,
     }
 }

@@ -13,6 +13,7 @@ public class CGearInfo : CInfoBase
         SHIELD,
         RING,
         MAX,
+        GEAR_TYPE_END = RING,
     }
 
     public CGameInfo.eGrade m_Grade = CGameInfo.eGrade.NORMAL;

@@ -131,15 +131,15 @@ public class CHomePage : CMainPageBase
         CUIManager.Instance.Invalidate();
         CSkillPage.Instance.InvalidateAlways();
         CNewSkillManager.Instance.Invalidate();
-        // Restarts every gift cooldown from ATTACK up to, but not including, OK at the current
+        // Restarts every gift cooldown from ATTACK up to, but not including, MAX at the current
         // tick.
-        for(CGiftItem.etype i = CGiftItem.etype.ATTACK; i< CGiftItem.etype.OK;++i)
+        for(CGiftItem.etype i = CGiftItem.etype.ATTACK; i< CGiftItem.etype.MAX;++i)
         {
             CGameInfo.Instance.m_NewSkillCoolTime[(int)i] = CWebCallManager.Instance.GetTickCount();
         }
 
         // The BGM option is applied again because the restored data may have changed it.
-        if(CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eGameOptionType.BGMOFF])
+        if(CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.BGM])
         {
             CSoundManager.Instance.StopBGM();
         }

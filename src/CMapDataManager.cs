@@ -139,7 +139,7 @@ public class CMapDataManager : MonoBehaviour {
 
 		// The boss reuses the first mob hp bar, which assumes the map file holds at least one mob.
 		m_BossArray [theme].m_Hpbar = m_MobHpBarList [0];
-		m_BossArray [theme].m_Anim.Play (0, CAniClipManager.RepeatType.REPEAT_FOREAVER, null);
+		m_BossArray [theme].m_Anim.Play (0, CAniClipManager.RepeatType.REPEAT_FOREAVER, (System.Action<string>)null);
 		m_BossArray [theme].vPos = new Vector2 (bosspos, CGameManager.AnchorPosY);
 		int level = CResourceManager.Instance ["boss"].ToInt ((idx.ToString ()).ToString (), "openchapter");
 		// An hp of zero means no saved hp, so the boss starts at the full value for its level.
@@ -188,7 +188,7 @@ public class CMapDataManager : MonoBehaviour {
 				zombie.SetHpByLevelAndType (lv, (CDataManager.eMobType)mobIdx);
 			// Starting the loop and then pausing leaves the first frame showing until the camera
 			// check plays it.
-			zombie.m_Anim.Play (0, CAniClipManager.RepeatType.REPEAT_FOREAVER, null);
+			zombie.m_Anim.Play (0, CAniClipManager.RepeatType.REPEAT_FOREAVER, (System.Action<string>)null);
 			zombie.m_Anim.Pause ();
 			m_OpenEnemyList.Add (zombie);
 		}
@@ -568,7 +568,7 @@ public class CMapDataManager : MonoBehaviour {
 		if (m_OpenEnemyList.Count == 0)
 			return;
 
-		if (enemy.m_EnemyType != CDataManager.eMobType.NORMAL) {
+		if (enemy.m_EnemyType != CEnemyBase.eMonsterType.NORMAL) {
 			RemoveEnemyAllAtGameClear ();
 			return;
 		}

@@ -49,7 +49,7 @@ public class CPetPage : CSpecialPageBase
         CGameInfo.Instance.AddPet(info);
 
         CGameInfo.Instance[CGameInfo.eGoodsType.GEM] -= hatchprice;
-        if (info.m_Grade >= CGearInfo.eGradeType.RARE)
+        if (info.m_Grade >= CGameInfo.eGrade.RARE)
         {
 
             CPopupManager.Instance.ShowDebug(string.Format(CResourceManager.Instance["uistring"]["petreward"], CDataManager.GetNameWithGrade(CDataManager.GetPetName(info), info.m_Grade)));

@@ -39,9 +39,9 @@ public class CRebirthItem : MonoBehaviour
         m_PriceText.text = levelPoint[(int)m_Type].ToString();
         m_NextText.text = " + " + increase[(int)m_Type];
         m_LevelText.text = CGameInfo.Instance[m_Type].ToString();
-        // CD levels show as tenths of a percent (level 5 -> "0.5%"). Speed types show level x10
+        // BLOODSUCKING levels show as tenths of a percent (level 5 -> "0.5%"). Speed types show level x10
         // (level 3 -> "30"). The others show the level as a percent.
-        if (m_Type == CGameInfo.eRebirthSkillType.CD)
+        if (m_Type == CGameInfo.eRebirthSkillType.BLOODSUCKING)
         {
             m_CurText.text = (CGameInfo.Instance[m_Type] * 0.1f) + "%";
         }

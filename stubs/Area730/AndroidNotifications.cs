@@ -1,0 +1,125 @@
+// Stand-in for the Area730 Android local notifications plugin: scheduled notifications are kept in
+// AndroidNotifications.Scheduled (by id, with every value set on the builder) and clear removes them.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Area730.Notifications
+{
+	public class Notification
+	{
+		public int Id;
+		public string Title;
+		public string Body;
+		public string Ticker;
+		public int Defaults;
+		public bool AlertOnlyOnce;
+		/// <summary>Delay before it shows, in milliseconds.</summary>
+		public long Delay;
+		public bool Repeating;
+		public bool AutoCancel;
+		public string Group;
+		public string LargeIcon;
+		public string SmallIcon;
+		public string Sound;
+
+		internal Notification Copy()
+		{
+			return (Notification)MemberwiseClone();
+		}
+	}
+
+	public class NotificationBuilder
+	{
+		readonly Notification m_N = new Notification();
+
+		public NotificationBuilder(int id, string title, string body)
+		{
+			m_N.Id = id;
+			m_N.Title = title;
+			m_N.Body = body;
+		}
+
+		public NotificationBuilder setTicker(string ticker)
+		{
+			m_N.Ticker = ticker;
+			return this;
+		}
+
+		public NotificationBuilder setDefaults(int defaults)
+		{
+			m_N.Defaults = defaults;
+			return this;
+		}
+
+		public NotificationBuilder setAlertOnlyOnce(bool alertOnlyOnce)
+		{
+			m_N.AlertOnlyOnce = alertOnlyOnce;
+			return this;
+		}
+
+		public NotificationBuilder setDelay(long delayMs)
+		{
+			m_N.Delay = delayMs;
+			return this;
+		}
+
+		public NotificationBuilder setRepeating(bool repeating)
+		{
+			m_N.Repeating = repeating;
+			return this;
+		}
+
+		public NotificationBuilder setAutoCancel(bool autoCancel)
+		{
+			m_N.AutoCancel = autoCancel;
+			return this;
+		}
+
+		public NotificationBuilder setGroup(string group)
+		{
+			m_N.Group = group;
+			return this;
+		}
+
+		public NotificationBuilder setLargeIcon(string icon)
+		{
+			m_N.LargeIcon = icon;
+			return this;
+		}
+
+		public NotificationBuilder setSmallIcon(string icon)
+		{
+			m_N.SmallIcon = icon;
+			return this;
+		}
+
+		public NotificationBuilder setSound(string sound)
+		{
+			m_N.Sound = sound;
+			return this;
+		}
+
+		/// <summary>A copy of the values set so far.</summary>
+		public Notification build()
+		{
+			return m_N.Copy();
+		}
+	}
+
+	public static class AndroidNotifications
+	{
+		/// <summary>The pending notifications by id; scheduling an id again replaces it.</summary>
+		public static readonly Dictionary<int, Notification> Scheduled = new Dictionary<int, Notification>();
+
+		public static void scheduleNotification(Notification notification)
+		{
+			Scheduled[notification.Id] = notification;
+			Debug.Log("Notification " + notification.Id + " \"" + notification.Title + "\" in " + notification.Delay + " ms");
+		}
+
+		public static void clear(int id)
+		{
+			Scheduled.Remove(id);
+		}
+	}
+}

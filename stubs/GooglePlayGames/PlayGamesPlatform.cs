@@ -1,0 +1,188 @@
+// Stand-in for the Google Play Games plugin's PlayGamesPlatform: a local player who always signs in
+// (unless a test says otherwise), and leaderboards, achievements and saved games kept in memory where a
+// test can read them. Every answer comes through the callback at once.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using GooglePlayGames.BasicApi;
+
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform : ISocialPlatform
+	{
+		static PlayGamesPlatform s_Instance;
+
+		/// <summary>The platform; made with a default configuration on first use.</summary>
+		public static PlayGamesPlatform Instance
+		{
+			get
+			{
+				if (s_Instance == null)
+					s_Instance = new PlayGamesPlatform(new PlayGamesClientConfiguration.Builder().Build());
+				return s_Instance;
+			}
+		}
+
+		/// <summary>Keeps the first configuration: later calls leave the existing platform (and what it holds) as it is.</summary>
+		public static void InitializeInstance(PlayGamesClientConfiguration configuration)
+		{
+			if (s_Instance == null)
+				s_Instance = new PlayGamesPlatform(configuration);
+		}
+
+		/// <summary>Makes this platform Social.Active, so Social.localUser is its local player.</summary>
+		public static PlayGamesPlatform Activate()
+		{
+			Social.Active = Instance;
+			return Instance;
+		}
+
+		/// <summary>For tests: forgets the platform and everything it holds; the next use makes a fresh one.</summary>
+		public static void Reset()
+		{
+			s_Instance = null;
+		}
+
+		public PlayGamesClientConfiguration Configuration;
+		public readonly LocalPlayer Player = new LocalPlayer();
+		public readonly SavedGameClient SavedGame;
+		/// <summary>Last score reported per leaderboard id.</summary>
+		public readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
+		/// <summary>Sum of the steps given to IncrementAchievement per achievement id.</summary>
+		public readonly Dictionary<string, int> Increments = new Dictionary<string, int>();
+		/// <summary>Last progress reported through ReportProgress per achievement id.</summary>
+		public readonly Dictionary<string, double> Progress = new Dictionary<string, double>();
+		public int AchievementsUIShown;
+		public int LeaderboardUIShown;
+
+		PlayGamesPlatform(PlayGamesClientConfiguration configuration)
+		{
+			Configuration = configuration;
+			SavedGame = new SavedGameClient(this);
+		}
+
+		public ILocalUser localUser
+		{
+			get { return Player; }
+		}
+
+		public bool IsAuthenticated()
+		{
+			return Player.authenticated;
+		}
+
+		public string GetUserId()
+		{
+			return Player.authenticated ? Player.id : null;
+		}
+
+		public void IncrementAchievement(string achievementID, int steps, Action<bool> callback)
+		{
+			bool ok = Player.authenticated;
+			if (ok)
+			{
+				int cur;
+				Increments.TryGetValue(achievementID, out cur);
+				Increments[achievementID] = cur + steps;
+			}
+			if (callback != null)
+				callback(ok);
+		}
+
+		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			bool ok = Player.authenticated;
+			if (ok)
+				Progress[achievementID] = progress;
+			if (callback != null)
+				callback(ok);
+		}
+
+		public void ReportScore(long score, string board, Action<bool> callback)
+		{
+			bool ok = Player.authenticated;
+			if (ok)
+				Scores[board] = score;
+			if (callback != null)
+				callback(ok);
+		}
+
+		public void ShowAchievementsUI()
+		{
+			Debug.Log("PlayGames: achievements UI");
+			AchievementsUIShown++;
+		}
+
+		public void ShowLeaderboardUI()
+		{
+			Debug.Log("PlayGames: leaderboard UI");
+			LeaderboardUIShown++;
+		}
+	}
+
+	/// <summary>The local player: Authenticate signs in at once while SignInSucceeds is true (the default).</summary>
+	public class LocalPlayer : ILocalUser
+	{
+		public bool SignInSucceeds = true;
+		bool m_Authenticated;
+
+		public void Authenticate(Action<bool> callback)
+		{
+			m_Authenticated = SignInSucceeds;
+			Debug.Log("PlayGames: sign-in " + (m_Authenticated ? "succeeded" : "failed"));
+			if (callback != null)
+				callback(m_Authenticated);
+		}
+
+		/// <summary>For tests: signs the player out.</summary>
+		public void SignOut()
+		{
+			m_Authenticated = false;
+		}
+
+		public bool authenticated
+		{
+			get { return m_Authenticated; }
+		}
+
+		public string userName
+		{
+			get { return "Player"; }
+		}
+
+		public string id
+		{
+			get { return "local-player"; }
+		}
+	}
+
+	/// <summary>Cloud saves: bytes kept per file name in memory. Fails while the player is signed out.</summary>
+	public class SavedGameClient
+	{
+		readonly PlayGamesPlatform m_Platform;
+		public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
+
+		public SavedGameClient(PlayGamesPlatform platform)
+		{
+			m_Platform = platform;
+		}
+
+		public void Write(string fileName, byte[] data, Action<bool> callback)
+		{
+			bool ok = m_Platform.Player.authenticated && fileName != null && data != null;
+			if (ok)
+				Files[fileName] = (byte[])data.Clone();
+			if (callback != null)
+				callback(ok);
+		}
+
+		public void Read(string fileName, Action<bool, byte[]> callback)
+		{
+			byte[] data = null;
+			bool ok = m_Platform.Player.authenticated && fileName != null && Files.TryGetValue(fileName, out data);
+			if (callback != null)
+				callback(ok, ok ? (byte[])data.Clone() : null);
+		}
+	}
+}

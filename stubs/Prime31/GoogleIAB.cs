@@ -1,0 +1,69 @@
+// Stand-in for the Prime31 Google IAB plugin: billing answers unpaid. purchaseProduct raises
+// purchaseFailedEvent at once; purchaseSucceededEvent is raised only by a test's own call to
+// GoogleIABManager.RaisePurchaseSucceeded. Calls are recorded for tests.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Prime31
+{
+	public static class GoogleIAB
+	{
+		/// <summary>Error text and response code sent with every purchaseFailedEvent.</summary>
+		public static string FailureMessage = "billing unavailable";
+		public static int FailureResponse = 3;
+		public static string PublicKey;
+		public static readonly List<string> QueriedSkus = new List<string>();
+		public static readonly List<string> PurchaseRequests = new List<string>();
+		public static readonly List<string> Consumed = new List<string>();
+
+		public static void init(string publicKey)
+		{
+			PublicKey = publicKey;
+		}
+
+		public static void queryInventory(string[] skus)
+		{
+			if (skus != null)
+				QueriedSkus.AddRange(skus);
+		}
+
+		public static void purchaseProduct(string sku)
+		{
+			PurchaseRequests.Add(sku);
+			Debug.Log("GoogleIAB: purchase of " + sku + " refused: " + FailureMessage);
+			GoogleIABManager.RaisePurchaseFailed(FailureMessage, FailureResponse);
+		}
+
+		public static void consumeProduct(string sku)
+		{
+			Consumed.Add(sku);
+		}
+	}
+
+	public static class GoogleIABManager
+	{
+		public static event Action<GooglePurchase> purchaseSucceededEvent;
+		public static event Action<string, int> purchaseFailedEvent;
+
+		/// <summary>For tests only: nothing in the stand-in or the game calls this.</summary>
+		public static void RaisePurchaseSucceeded(GooglePurchase purchase)
+		{
+			if (purchaseSucceededEvent != null)
+				purchaseSucceededEvent(purchase);
+		}
+
+		public static void RaisePurchaseFailed(string error, int response)
+		{
+			if (purchaseFailedEvent != null)
+				purchaseFailedEvent(error, response);
+		}
+	}
+
+	public class GooglePurchase
+	{
+		public string productId;
+		public string originalJson;
+		public string signature;
+	}
+}
