@@ -1,7 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using Area730.Notifications;
+using Firebase.Analytics;
+using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -27,14 +32,36 @@ public abstract class GameTest : IDisposable
 		}
 		CGameManager.m_bIsFromLoadingScene = false;
 		CDivePopup.m_bIsShow = false;
+		PlayGamesPlatform.Reset();
+		AndroidNotifications.Scheduled.Clear();
+		FirebaseAnalytics.Events.Clear();
+		Advertisement.Ready = true;
+		Advertisement.NextResult = ShowResult.Finished;
+		Vungle.AdAvailable = true;
+		Vungle.CompletedView = true;
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		m_SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(m_SaveDir);
 		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", m_SaveDir);
 	}
 
+	GameServer.Server m_Server;
+
+	/// <summary>
+	/// Starts the game server stand-in on a free port and points the game's server URLs at it.
+	/// </summary>
+	protected GameServer.Server StartServer()
+	{
+		m_Server = new GameServer.Server(0, Path.Combine(AppContext.BaseDirectory, "coupons.txt")).Start();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_Server.Url.TrimEnd('/'));
+		return m_Server;
+	}
+
 	public void Dispose()
 	{
 		Engine.Reset();
+		if (m_Server != null)
+			m_Server.Dispose();
 		Directory.Delete(m_SaveDir, true);
 	}
 
@@ -42,6 +69,22 @@ public abstract class GameTest : IDisposable
 	{
 		for (int i = 0; i < count; ++i)
 			Engine.Step();
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds (the server answers on another thread) or 5 s pass.
+	/// </summary>
+	protected static bool FramesUntil(Func<bool> condition)
+	{
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!condition())
+		{
+			if (watch.ElapsedMilliseconds > 5000)
+				return false;
+			Engine.Step();
+			System.Threading.Thread.Sleep(5);
+		}
+		return true;
 	}
 
 	protected static T Make<T>(string name) where T : Component
