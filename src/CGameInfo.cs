@@ -410,7 +410,7 @@ public class CGameInfo
 
         CGoogleManager.Instance.SendHighScore(MaxOpendMapIdx);
 
-        CGoogleManager.Instance.SendTotalDamage(m_TotalDamage);
+        CGoogleManager.Instance.SendTotalDamage(TotalDamage);
 
         CGoogleManager.Instance.AutoSave();
     }

@@ -1,0 +1,17 @@
+using GooglePlayGames;
+using Xunit;
+
+public class LeaderboardTests : GameTest
+{
+	[Fact]
+	public void ASaveReportsTheTotalDamageAndProgressToTheLeaderboards()
+	{
+		CGameInfo.Instance.Init();
+		CGoogleManager.Instance.Init();
+		CGameInfo.Instance.TotalDamage = 123456789;
+		CGameInfo.Instance.MaxOpendMapIdx = 12;
+		CGameInfo.Instance.Save();
+		Assert.Equal(123456789, PlayGamesPlatform.Instance.Scores["LEADERBOARD_TOTAL_DAMAGE_ID"]);
+		Assert.Equal(12, PlayGamesPlatform.Instance.Scores["LEADERBOARD_HIGHSCORE_ID"]);
+	}
+}
