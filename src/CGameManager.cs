@@ -66,6 +66,7 @@ public class CGameManager : MonoBehaviour {
         CMapBuilder.Instance.Init();
 
         CPopupManager.Instance.Init();
+        CGameInfo.Instance.SetHeroStat();
         NewGame();
     }
 

@@ -46,7 +46,7 @@ public class CObjDamageEffect
 
     public virtual void SetDamageEffectColor()
     {
-        m_Parent.m_Anim.SetColor(255, 0, 0, 255);
+        m_Parent.m_Anim.SetColor((byte)255, 0, 0, 255);
         m_TimerForCheckDamageEffectDelete = 0f;
         m_bIsDamageEffectColorShow = true;
     }
@@ -54,7 +54,7 @@ public class CObjDamageEffect
     public void ClearDamageEffectColor()
     {
         m_bIsDamageEffectColorShow = false;
-        m_Parent.m_Anim.SetColor(255, 255, 255, 255);
+        m_Parent.m_Anim.SetColor((byte)255, 255, 255, 255);
         m_TimerForCheckDamageEffectDelete = 0f;
     }
 }
