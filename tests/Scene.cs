@@ -172,32 +172,6 @@ public static class Scene
 		return done();
 	}
 
-	/// <summary>
-	/// Starts the game server stand-in (stubs/GameServer) on a free port and points GAME_SERVER_URL at
-	/// it, so the game's server calls (time, billing code) answer; Dispose stops it and unsets the URL.
-	/// Without it the calls fail as on a phone without network.
-	/// </summary>
-	public static IDisposable Online()
-	{
-		return new OnlineServer();
-	}
-
-	sealed class OnlineServer : IDisposable
-	{
-		readonly GameServer.Server m_Server = new GameServer.Server(0, null).Start();
-
-		public OnlineServer()
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_Server.Url);
-		}
-
-		public void Dispose()
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-			m_Server.Dispose();
-		}
-	}
-
 	// ---------------------------------------------------------------- managers
 
 	public static CNotiManager NotiManager()

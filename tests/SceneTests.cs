@@ -2,20 +2,18 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Smoke tests of the test scene (tests/Scene.cs): it boots, and the idle chapter run plays.</summary>
+/// <summary>The boot through the loading scene, and the idle chapter run (jobs 1 to 3).</summary>
 public class SceneTests : GameTest
 {
 	[Fact]
 	public void TheBootThroughTheLoadingSceneReachesTheMainScene()
 	{
-		using (Scene.Online())
-		{
-			Scene.BootFromLoadingScene();
-			Frames(30);
-			Assert.Equal("main", Engine.LoadedScene);
-			Assert.Equal(CHero.eStatus.ENTRANDE, CPartyManager.Instance.GetLeader().m_Status);
-			Assert.Equal(0, Engine.ErrorCount);
-		}
+		StartServer();
+		Scene.BootFromLoadingScene();
+		Frames(30);
+		Assert.Equal("main", Engine.LoadedScene);
+		Assert.Equal(CHero.eStatus.ENTRANDE, CPartyManager.Instance.GetLeader().m_Status);
+		Assert.Equal(0, Engine.ErrorCount);
 	}
 
 	/// <summary>
@@ -25,32 +23,30 @@ public class SceneTests : GameTest
 	[Fact]
 	public void TheFirstChapterIsFoughtAndCleared()
 	{
-		using (Scene.Online())
+		StartServer();
+		Scene.Boot();
+		CHero leader = CPartyManager.Instance.GetLeader();
+		Assert.Equal(0, CGameInfo.Instance.CurMapIdx);
+		Assert.Equal(0, CGameInfo.Instance[CGameInfo.eGoodsType.MONEY]);
+		Assert.True(leader.MaxHP > 0 && leader.HP == leader.MaxHP);
+
+		Assert.True(Scene.RunUntil(() => leader.m_Status == CHero.eStatus.ONGAME, 600), "the party never left the entrance");
+		bool failed = false;
+		long moneyBeforeClear = 0;
+		Assert.True(Scene.RunUntil(() =>
 		{
-			Scene.Boot();
-			CHero leader = CPartyManager.Instance.GetLeader();
-			Assert.Equal(0, CGameInfo.Instance.CurMapIdx);
-			Assert.Equal(0, CGameInfo.Instance[CGameInfo.eGoodsType.MONEY]);
-			Assert.True(leader.MaxHP > 0 && leader.HP == leader.MaxHP);
+			failed |= leader.m_Status == CHero.eStatus.FAIL;
+			if (CGameInfo.Instance.CurMapIdx == 0)
+				moneyBeforeClear = CGameInfo.Instance[CGameInfo.eGoodsType.MONEY];
+			return CGameInfo.Instance.CurMapIdx >= 1;
+		}, 60 * 30), "chapter 1 was not cleared within 60 s");
 
-			Assert.True(Scene.RunUntil(() => leader.m_Status == CHero.eStatus.ONGAME, 600), "the party never left the entrance");
-			bool failed = false;
-			long moneyBeforeClear = 0;
-			Assert.True(Scene.RunUntil(() =>
-			{
-				failed |= leader.m_Status == CHero.eStatus.FAIL;
-				if (CGameInfo.Instance.CurMapIdx == 0)
-					moneyBeforeClear = CGameInfo.Instance[CGameInfo.eGoodsType.MONEY];
-				return CGameInfo.Instance.CurMapIdx >= 1;
-			}, 60 * 30), "chapter 1 was not cleared within 60 s");
-
-			Assert.False(failed);
-			Assert.True(CGameInfo.Instance.TotalDamage > 0, "no damage was dealt");
-			Assert.True(moneyBeforeClear > 0, "no coin reached the hero");
-			Assert.Equal(1, CGameInfo.Instance.OpenedMapIdx);
-			// The next chapter begins (NewGame): the party enters again.
-			Assert.True(Scene.RunUntil(() => leader.m_Status == CHero.eStatus.ENTRANDE, 300));
-			Assert.Equal(0, Engine.ErrorCount);
-		}
+		Assert.False(failed);
+		Assert.True(CGameInfo.Instance.TotalDamage > 0, "no damage was dealt");
+		Assert.True(moneyBeforeClear > 0, "no coin reached the hero");
+		Assert.Equal(1, CGameInfo.Instance.OpenedMapIdx);
+		// The next chapter begins (NewGame): the party enters again.
+		Assert.True(Scene.RunUntil(() => leader.m_Status == CHero.eStatus.ENTRANDE, 300));
+		Assert.Equal(0, Engine.ErrorCount);
 	}
 }
