@@ -70,7 +70,7 @@ public class CArtifactItem : MonoBehaviour
     public void OnSellOkCallback()
     {
         CGameInfo.Instance.RemoveArtifact(m_Data);
-        
+        CGameInfo.Instance.SetHeroStat();
         CGameInfo.Instance[CGameInfo.eGoodsType.RUNE]+= 2;
 
         CArtifactPage.Instance.Invalidate();

@@ -64,12 +64,12 @@ public class CRevivePage : CSpecialPageBase
 
     public void OnRevirthOkCallback()
     {
-        // SetRebirth runs before the counter is incremented. The page is then refreshed and the
+        // The counter is incremented before SetRebirth saves. The page is then refreshed and the
         // level sent is stored+1, matching the label.
+        CGameInfo.Instance[CGameInfo.eLevels.REBIRTH]++;
         CGameInfo.Instance.SetRebirth();
         Invalidate();
         CalPrice();
-        CGameInfo.Instance[CGameInfo.eLevels.REBIRTH]++;
         CGoogleManager.Instance.SendRebirth(CGameInfo.Instance[CGameInfo.eLevels.REBIRTH] + 1);
         m_LevelText.text = "LV."+ (CGameInfo.Instance[CGameInfo.eLevels.REBIRTH] + 1);
         CHerosPage.Instance.Invalidate();
