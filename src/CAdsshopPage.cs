@@ -120,6 +120,7 @@ public class CAdsItem : MonoBehaviour
         }
         CFireBaseManager.Instance.SendLog("ads_shop_type", CGoogleManager.Instance.GetID(), m_Idx.ToString());
         CNewSkillManager.Instance.Invalidate();
+        Invalidate();
     }
     public void OnClick()
     {

@@ -169,6 +169,7 @@ public class CEquipItem : MonoBehaviour {
 		// when stones are short.
 		m_Data.m_UpgradeCnt++;
 		CGameInfo.Instance[CGameInfo.eGoodsType.ENHANCESTONE] -= enhanceStone;
+		CGameInfo.Instance.SetHeroStat();
 		CEquipPage.Instance[m_Data.m_Type].Invalidate();
 		CalPrice();
 	}

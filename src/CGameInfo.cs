@@ -643,6 +643,7 @@ public class CGameInfo
                 m_Stats[(int)eStatType.DEFENCERATE] += subOp.GetDefenceRate();
                 m_Stats[(int)eStatType.SPEED] += subOp.GetSpeed();
                 m_Stats[(int)eStatType.DEFENCE] += subOp.GetDefence();
+                m_Stats[(int)eStatType.AGILITY] += subOp.GetAgility();
                 m_Stats[(int)eStatType.STRONG] += subOp.GetStrong();
                 m_Stats[(int)eStatType.HP] += subOp.GetHealth();
                 m_Stats[(int)eStatType.HPRATE] += subOp.GetHealthRate();

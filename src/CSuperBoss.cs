@@ -59,9 +59,9 @@ public class CSuperBoss : CEnemyBase
             m_Info.m_Time = CWebCallManager.Instance.GetTickCount();
             
             var data = CResourceManager.Instance["boss"];
-            // The table value is multiplied by 3,600,000 and then cut by 3% per boss level, e.g. 4
-            // gives 14,400,000 and level 5 leaves 12,240,000.
-            var time = data.ToInt(m_Info.m_Idx.ToString(), "cooltime") * 1000 * 60 * 60;
+            // The table value is in hours, turned into the seconds AddNoti takes and then cut by 3%
+            // per boss level, e.g. 4 gives 14,400 and level 5 leaves 12,240.
+            var time = data.ToInt(m_Info.m_Idx.ToString(), "cooltime") * 60 * 60;
             time -= (time * (m_Info.m_Level * 3) / 100);
 
             // The id is offset from the boss index so each boss keeps its own notification.

@@ -5,6 +5,7 @@ using System.Reflection;
 using Area730.Notifications;
 using Firebase.Analytics;
 using GooglePlayGames;
+using Prime31;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -39,6 +40,7 @@ public abstract class GameTest : IDisposable
 		Advertisement.NextResult = ShowResult.Finished;
 		Vungle.AdAvailable = true;
 		Vungle.CompletedView = true;
+		GoogleIAB.PurchaseRequests.Clear();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		m_SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(m_SaveDir);

@@ -48,12 +48,13 @@ public static class Scene
 	}
 
 	/// <summary>
-	/// Only the fight side, on an engine with nothing else: the save (CGameInfo.Init), EffectManager,
+	/// Only the fight side, on an engine with nothing else: the save (CGameInfo.Init), sound, EffectManager,
 	/// CameraManager and PartyManager (hero and fellow), initialised the way GameMain.Start does.
 	/// </summary>
 	public static CPartyManager Party()
 	{
 		Assert.True(CGameInfo.Instance.Init(), "save check failed (CGameInfo.Init)");
+		CSoundManager.Instance.Init();
 		EffectManager();
 		CameraManager();
 		PartyManager();
@@ -143,7 +144,7 @@ public static class Scene
 		PartyManager();
 		Add<CMapBuilder>(Root("MapBuilder"));
 		Fill(Add<CGameManager>(Root("GameMain")));
-		// Last, so its Start (tab 0 Show) runs after GameMain.Start has run CMainTap.Init (jobs.md 3b-10).
+		// Last, so its Start (tab 0 Show) runs after GameMain.Start has run CMainTap.Init.
 		CMainTap tap = Add<CMainTap>(mainUi);
 		tap.m_TapPages = tabs;
 		tap.m_TitleBacks = Objects(mainUi, "titleback", tabs.Length);
@@ -248,6 +249,12 @@ public static class Scene
 		CNewSkillManager skill = Add<CNewSkillManager>(Child(parent, "newskill"));
 		skill.m_Toogles = Components<Toggle>(skill.gameObject, "m_Toogles", (int)CGameInfo.eNewSkill.MAX);
 		skill.m_TimeTexts = Components<Text>(skill.gameObject, "m_TimeTexts", (int)CGameInfo.eNewSkill.MAX);
+		// Each toggle's On Value Changed calls its OnSkillNClick.
+		for (int i = 0; i < skill.m_Toogles.Length; ++i)
+		{
+			Action handler = (Action)Delegate.CreateDelegate(typeof(Action), skill, "OnSkill" + (i + 1) + "Click");
+			skill.m_Toogles[i].onValueChanged = (bool on) => handler();
+		}
 		Fill(skill);
 	}
 

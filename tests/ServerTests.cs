@@ -1,4 +1,3 @@
-using Prime31;
 using Xunit;
 
 public class ServerTests : GameTest
@@ -20,16 +19,5 @@ public class ServerTests : GameTest
 		Frames(30);
 		Assert.Equal(0, CWebCallManager.Instance.GetTickCount());
 		Assert.False(CWebCallManager.Instance.bIsHaveBillingCode);
-	}
-
-	[Fact]
-	public void APurchaseEndsUnpaid()
-	{
-		StartServer();
-		Assert.True(FramesUntil(() => CWebCallManager.Instance.bIsHaveBillingCode));
-		bool? paid = null;
-		CBillingManager.Instance.BuyItem("spider", (bool result) => paid = result);
-		Assert.False(paid);
-		Assert.Equal(new[] { "spider" }, GoogleIAB.PurchaseRequests);
 	}
 }

@@ -48,7 +48,24 @@ namespace UnityEngine.UI
 
 	public class Toggle : Selectable
 	{
-		public bool isOn { get; set; }
+		bool m_IsOn;
+
+		// What the scene wires to the toggle's On Value Changed event: called whenever isOn changes,
+		// also when code sets it, as in Unity.
+		public System.Action<bool> onValueChanged;
+
+		public bool isOn
+		{
+			get { return m_IsOn; }
+			set
+			{
+				if (m_IsOn == value)
+					return;
+				m_IsOn = value;
+				if (onValueChanged != null)
+					onValueChanged(value);
+			}
+		}
 	}
 
 	public class InputField : Selectable
