@@ -82,6 +82,7 @@ public class CBossItem : MonoBehaviour
                         m_RemainTimeLabel.gameObject.SetActive(false);
                         m_Scrollbar.gameObject.SetActive(true);
                         m_CombatBtn.gameObject.SetActive(true);
+                        m_UpgradeBtn.gameObject.SetActive(false);
                     }
                     float ratio = (float)m_Info.m_CurHp / (float)m_MaxHP;
                     m_Scrollbar.Value = ratio;

@@ -154,6 +154,11 @@ public class BossJourneyTests : GameTest
 		Assert.Equal(1, gi.m_BossJourneyList[0].m_Level);
 		Assert.StartsWith("3 : 52 : 4", gemBoss.m_RemainTimeLabel.text);
 		Assert.False(Clickable(gemBoss.m_UpgradeBtn));
+		// When the cooldown ends, the fight is offered again and the upgrade no longer.
+		gi.m_BossJourneyList[0].m_Time -= 4 * 3600 * 1000L;
+		Frames(1);
+		Assert.True(gemBoss.m_CombatBtn.gameObject.activeSelf);
+		Assert.False(gemBoss.m_UpgradeBtn.gameObject.activeSelf);
 
 		CBossItem runeBoss = items[1];
 		Assert.True(Clickable(runeBoss.m_UpgradeBtn));
