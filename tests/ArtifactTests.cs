@@ -27,22 +27,6 @@ public class ArtifactTests : GameTest
 		return Enumerable.Range(0, (int)CGameInfo.eStatType.MAX).Select(i => Info.GetStat((CGameInfo.eStatType)i)).ToArray();
 	}
 
-	/// <summary>The progress as saved in the save folder, read back the way the next launch does.</summary>
-	static CGameInfo Saved()
-	{
-		CGameInfo saved = new CGameInfo();
-		Assert.True(saved.Init());
-		return saved;
-	}
-
-	/// <summary>Answers OK on the confirmation popup that the click opened.</summary>
-	static void ConfirmPopup()
-	{
-		CNormalPopup popup = (CNormalPopup)CPopupManager.Instance.m_Items[(int)CPopupManager.eType.NORMAL];
-		Assert.True(popup.gameObject.activeSelf, "no confirmation popup was shown");
-		popup.OnOkCallback();
-	}
-
 	[Fact]
 	public void CraftingSpendsFourRunesPlusTwoPerOwnedArtifactAndAddsALevelOneArtifactToTheStats()
 	{

@@ -54,8 +54,7 @@ public class BossJourneyTests : GameTest
 		Assert.False(item.m_CombatBtn.gameObject.activeSelf);
 		Assert.True(item.m_RemainTimeLabel.gameObject.activeSelf);
 		Assert.Matches("^(4 : 00 : 00|3 : 59 : 5[0-9])$", item.m_RemainTimeLabel.text);
-		CGameInfo saved = new CGameInfo();
-		Assert.True(saved.Init());
+		CGameInfo saved = Saved();
 		Assert.Equal(info.m_Time, saved.m_BossJourneyList[0].m_Time);
 		// A local notification calls the player back when the 4 h cooldown ends.
 		Assert.Equal(4 * 3600 * 1000L, Area730.Notifications.AndroidNotifications.Scheduled[10000].Delay);

@@ -56,8 +56,7 @@ public class CouponTests : GameTest
 		Redeem("gems 100");
 		Assert.Equal(100, Goods(CGameInfo.eGoodsType.GEM));
 		Assert.Equal("보석 100개 획득!", Shown());
-		CGameInfo saved = new CGameInfo();
-		Assert.True(saved.Init());
+		CGameInfo saved = Saved();
 		Assert.Equal(100, saved[CGameInfo.eGoodsType.GEM]);
 		Assert.Equal(0, Engine.ErrorCount);
 	}

@@ -68,9 +68,7 @@ public class FellowTests : GameTest
 
 		ItemOf(page, dismissed).OnBreakBtnClick();
 		Assert.Contains(dismissed, Info.m_FellowList);
-		CNormalPopup popup = (CNormalPopup)CPopupManager.Instance.m_Items[(int)CPopupManager.eType.NORMAL];
-		Assert.True(popup.gameObject.activeSelf);
-		popup.OnOkCallback();
+		ConfirmPopup();
 
 		Assert.Equal(new[] { locked }, Info.m_FellowList);
 		Assert.Equal(goods, Goods());
@@ -81,7 +79,7 @@ public class FellowTests : GameTest
 		Assert.True(locked.m_bIsLocked);
 		Assert.False(item.m_BreakBtn.interactable);
 		item.OnBreakBtnClick();
-		Assert.False(popup.gameObject.activeSelf);
+		Assert.False(CPopupManager.Instance.m_Items[(int)CPopupManager.eType.NORMAL].gameObject.activeSelf);
 		Assert.Single(Info.m_FellowList);
 	}
 

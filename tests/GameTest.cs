@@ -89,6 +89,22 @@ public abstract class GameTest : IDisposable
 		return true;
 	}
 
+	/// <summary>The progress as saved, read back the way the next launch does.</summary>
+	protected static CGameInfo Saved()
+	{
+		CGameInfo saved = new CGameInfo();
+		Assert.True(saved.Init());
+		return saved;
+	}
+
+	/// <summary>Answers OK on the confirmation popup that the click opened.</summary>
+	protected static void ConfirmPopup()
+	{
+		CNormalPopup popup = (CNormalPopup)CPopupManager.Instance.m_Items[(int)CPopupManager.eType.NORMAL];
+		Assert.True(popup.gameObject.activeSelf, "no confirmation popup was shown");
+		popup.OnOkCallback();
+	}
+
 	protected static T Make<T>(string name) where T : Component
 	{
 		return new GameObject(name).AddComponent<T>();

@@ -105,8 +105,7 @@ public class GiftTests : GameTest
 		Assert.True(popup.m_OkCancel.activeSelf);
 		popup.OnOkCallback();
 		Assert.Equal("https://play.google.com/store/apps/details?id=com.drabenix.la2", Engine.OpenedUrl);
-		CGameInfo saved = new CGameInfo();
-		Assert.True(saved.Init());
+		CGameInfo saved = Saved();
 		Assert.True(saved.m_bisRateOk);
 
 		popup.m_Text.text = "";

@@ -45,8 +45,7 @@ public class NotificationTests : GameTest
 		COptionPopup option = (COptionPopup)CPopupManager.Instance.m_Items[(int)CPopupManager.eType.OPTION];
 		option.m_Toggles[(int)CGameInfo.eOption.PUSH].isOn = true;
 		option.OnToggle((int)CGameInfo.eOption.PUSH);
-		CGameInfo saved = new CGameInfo();
-		Assert.True(saved.Init());
+		CGameInfo saved = Saved();
 		Assert.True(saved.m_GameOptions[(int)CGameInfo.eOption.PUSH]);
 
 		OpenGiftPage()[(int)CGiftItem.etype.ATTACK].OnGetBtnClick();

@@ -16,8 +16,7 @@ public class OptionTests : GameTest
 
 	static CGameInfo Reloaded()
 	{
-		CGameInfo saved = new CGameInfo();
-		Assert.True(saved.Init());
+		CGameInfo saved = Saved();
 		return saved;
 	}
 

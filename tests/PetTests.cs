@@ -35,20 +35,6 @@ public class PetTests : GameTest
 
 	static CPopupBase NormalPopup => CPopupManager.Instance.m_Items[(int)CPopupManager.eType.NORMAL];
 
-	/// <summary>Answers OK on the confirmation popup that the click opened.</summary>
-	static void ConfirmPopup()
-	{
-		Assert.True(NormalPopup.gameObject.activeSelf, "no confirmation popup was shown");
-		((CNormalPopup)NormalPopup).OnOkCallback();
-	}
-
-	static CGameInfo Saved()
-	{
-		CGameInfo saved = new CGameInfo();
-		Assert.True(saved.Init());
-		return saved;
-	}
-
 	[Fact]
 	public void HatchingSpendsAHundredGemsAndAddsAPetUntilTheListIsFull()
 	{

@@ -32,8 +32,7 @@ public class RebirthTests : GameTest
 		Assert.True(page.m_RebirthBtn.interactable);
 
 		page.OnRebirthBtnClick();
-		Assert.True(NormalPopup.gameObject.activeSelf);
-		NormalPopup.OnOkCallback();
+		ConfirmPopup();
 
 		Assert.Equal(2007, Info[CGameInfo.eGoodsType.REBIRTHPOINT]);
 		Assert.Equal(0, Info[CGameInfo.eGoodsType.MONEY]);
@@ -45,8 +44,7 @@ public class RebirthTests : GameTest
 		Assert.Equal(1, Info[CGameInfo.eLevels.REBIRTH]);
 		Assert.Equal("LV.2", page.m_LevelText.text);
 		Assert.False(page.m_RebirthBtn.interactable);
-		CGameInfo saved = new CGameInfo();
-		Assert.True(saved.Init());
+		CGameInfo saved = Saved();
 		Assert.Equal(2007, saved[CGameInfo.eGoodsType.REBIRTHPOINT]);
 		Assert.Equal(0, saved.OpenedMapIdx);
 		Assert.Single(saved.m_FellowList);

@@ -11,8 +11,7 @@ public class SaveTests : GameTest
 		CGameInfo.Instance.MaxOpendMapIdx = 7;
 		CGameInfo.Instance.Save();
 
-		CGameInfo reloaded = new CGameInfo();
-		Assert.True(reloaded.Init());
+		CGameInfo reloaded = Saved();
 		Assert.Equal(1234, reloaded[CGameInfo.eGoodsType.GEM]);
 		Assert.Equal(7, reloaded.MaxOpendMapIdx);
 
