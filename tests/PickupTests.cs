@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -54,5 +55,19 @@ public class PickupTests : GameTest
 		CGoodsBase[] pool = GameObject.Find("GoodsManager").GetComponentsInChildren<CGoodsBase>();
 		Assert.DoesNotContain(pool, g => g.m_bIsCreated);
 		Assert.DoesNotContain(pool, g => g.GetType() == typeof(CGoodsBase) && g.transform.localPosition.x != -10000f);
+	}
+
+	/// <summary>While the dive screen is up, what the pickups credit is also tallied on it.</summary>
+	[Fact]
+	public void TheDiveScreenTalliesThePickups()
+	{
+		Scene.Boot();
+		CDivePopup.Instance.Show();
+		CGoodsManager.Instance.CreateCoin(NearTheLeader(), 50, 100);
+		CGoodsManager.Instance.CreateGems(NearTheLeader(), 2, 100, CGemObj.eGemType.ARTIFACT);
+		Assert.True(Scene.RunUntil(() => Goods(CGameInfo.eGoodsType.RUNE) == 2 && Goods(CGameInfo.eGoodsType.MONEY) >= 50, 150));
+		Text[] labels = CDivePopup.Instance.m_LableAnchor.GetComponentsInChildren<Text>();
+		Assert.Equal("gold : " + Goods(CGameInfo.eGoodsType.MONEY), labels[1].text);
+		Assert.Equal("rune : 2", labels[3].text);
 	}
 }
