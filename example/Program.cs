@@ -1,51 +1,62 @@
-// The start: the loading scene's part of the boot (CLoadingManager.Start up to its tweens and map
-// loading), done with the game's own classes on the engine stand-in.
+// The start: does the engine's part and no more. It builds the loading scene, steps frames at 30 a
+// second and lets the game's own classes run; when the game calls SceneManager.LoadScene("main"), it
+// drops the loading scene and builds the main scene, where the game plays itself (idle chapters).
+// Arguments: [save folder] [game seconds to play, default 60].
 using System;
+using System.Globalization;
 using UnityEngine;
-using UnityEngine.UI;
 
 static class Program
 {
+	const float FrameTime = 1f / 30f;
+
 	static int Main(string[] args)
 	{
 		if (args.Length > 0)
 			Environment.SetEnvironmentVariable("GAME_SAVE_DIR", args[0]);
+		float seconds = args.Length > 1 ? float.Parse(args[1], CultureInfo.InvariantCulture) : 60f;
 
-		CGameManager.m_bIsFromLoadingScene = true;
-		CSoundManager.Instance.Init();
-		if (!CGameInfo.Instance.Init())
+		CLoadingManager loading = Scene.LoadingScene();
+		while (Engine.LoadedScene != "main")
 		{
-			// The loading scene stops here at its cheat popup.
-			CFireBaseManager.Instance.SendLog("cheat");
-			Console.WriteLine("save check failed: " + CGameInfo.Instance.m_SaveCheck[0] + " " + CGameInfo.Instance.m_SaveCheck[1]);
-			return 1;
+			Engine.Step(FrameTime);
+			if (loading.m_CheatPopup.activeSelf)
+			{
+				Console.WriteLine("save check failed: " + loading.m_ChectCheck[0].text + " " + loading.m_ChectCheck[1].text);
+				return 1;
+			}
+			if (Time.time > 120f)
+			{
+				Console.WriteLine("the loading scene never loaded \"main\"");
+				return 1;
+			}
 		}
-		CFireBaseManager.Instance.SendLog("login");
-
-		// The loading scene's texts, named by their uistring keys.
-		CUIRootForStringChange uiRoot = new GameObject("UIRoot").AddComponent<CUIRootForStringChange>();
-		Text title = new GameObject("titlenamelabel").AddComponent<Text>();
-		title.transform.SetParent(uiRoot.transform);
-		uiRoot.ChangeLanguage();
-
-		CWebCallManager.Instance.Init();
-		CGoogleManager.Instance.Init();
-
-		for (int i = 0; i < 150 && CWebCallManager.Instance.GetTickCount() == 0; ++i)
-		{
-			Engine.Step();
-			System.Threading.Thread.Sleep(20);
-		}
-
-		Console.WriteLine("language: " + CGameInfo.Instance.m_LanguageType + " (" + title.text + ")");
-		Console.WriteLine("chapter: " + (CGameInfo.Instance.CurMapIdx + 1));
-		Console.WriteLine("money: " + CGameInfo.Instance[CGameInfo.eGoodsType.MONEY]);
-		Console.WriteLine("gems: " + CGameInfo.Instance[CGameInfo.eGoodsType.GEM]);
-		Console.WriteLine("runes: " + CGameInfo.Instance[CGameInfo.eGoodsType.RUNE]);
-		Console.WriteLine("signed in: " + CGoogleManager.Instance.isConnected + " as " + CGoogleManager.Instance.GetName());
-		Console.WriteLine("server time: " + CWebCallManager.Instance.GetTickCount());
+		Scene.LoadMain();
 		Console.WriteLine("save folder: " + Application.persistentDataPath);
-		CGameInfo.Instance.Save();
+		Console.WriteLine("signed in: " + CGoogleManager.Instance.isConnected + " as " + CGoogleManager.Instance.GetName());
+		Print("start");
+
+		int chapter = CGameInfo.Instance.CurMapIdx;
+		for (int frame = 0; frame < seconds * 30f; ++frame)
+		{
+			Engine.Step(FrameTime);
+			// Lets the game server's answers (WWW, on another thread) arrive while the game plays.
+			System.Threading.Thread.Sleep(1);
+			if (CGameInfo.Instance.CurMapIdx != chapter)
+			{
+				chapter = CGameInfo.Instance.CurMapIdx;
+				Print("chapter changed");
+			}
+		}
+		Console.WriteLine("server time: " + CWebCallManager.Instance.GetTickCount());
+		Print("end");
 		return 0;
+	}
+
+	static void Print(string when)
+	{
+		CGameInfo gi = CGameInfo.Instance;
+		Console.WriteLine(string.Format("{0,6:0.0}s {1}: chapter {2}, gold {3}, gems {4}, runes {5}", Time.time, when, gi.CurMapIdx + 1,
+			gi[CGameInfo.eGoodsType.MONEY], gi[CGameInfo.eGoodsType.GEM], gi[CGameInfo.eGoodsType.RUNE]));
 	}
 }

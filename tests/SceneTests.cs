@@ -16,6 +16,23 @@ public class SceneTests : GameTest
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
+	[Fact]
+	public void ATamperedSaveStopsTheLoadingSceneAtItsCheatPopup()
+	{
+		CGameInfo first = new CGameInfo();
+		Assert.True(first.Init());
+		first.Save();
+		string path = System.IO.Path.Combine(m_SaveDir, "gd.dat");
+		byte[] data = System.IO.File.ReadAllBytes(path);
+		data[20]++;
+		System.IO.File.WriteAllBytes(path, data);
+
+		CLoadingManager loading = Scene.LoadingScene();
+		Assert.False(Scene.RunUntil(() => Engine.LoadedScene == "main", 300));
+		Assert.True(loading.m_CheatPopup.activeSelf);
+		Assert.Equal("True", loading.m_ChectCheck[1].text);
+	}
+
 	/// <summary>
 	/// The first chapter at 30 frames a second: the party enters with full health, fights, enemies
 	/// die, their coins fly to the leader and credit MONEY, and the chapter is cleared (CurMapIdx 0 -> 1).
