@@ -1,5 +1,7 @@
 using System;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
 
 /// <summary>
 /// Cloud save of the whole game data (CGameInfo.ToByteArray) in the Google Play Games saved games.
@@ -25,9 +27,17 @@ public class CAndroidAutoSaveSystem
 
     public void Save(byte[] data, Action<bool> callback)
     {
-        PlayGamesPlatform.Instance.SavedGame.Write(m_FileName, data, (bool success) => {
-            if (callback != null)
-                callback(success);
+        Open((SavedGameRequestStatus status, ISavedGameMetadata game) => {
+            if (status == SavedGameRequestStatus.Success)
+            {
+                PlayGamesPlatform.Instance.SavedGame.CommitUpdate(game, new SavedGameMetadataUpdate.Builder().Build(), data,
+                    (SavedGameRequestStatus written, ISavedGameMetadata saved) => {
+                        if (callback != null)
+                            callback(written == SavedGameRequestStatus.Success);
+                    });
+            }
+            else if (callback != null)
+                callback(false);
         });
     }
 
@@ -36,11 +46,26 @@ public class CAndroidAutoSaveSystem
     /// </summary>
     public void Load(Action<byte[]> onLoaded, Action<bool> result)
     {
-        PlayGamesPlatform.Instance.SavedGame.Read(m_FileName, (bool success, byte[] data) => {
-            if (success)
-                onLoaded(data);
-            if (result != null)
-                result(success);
+        Open((SavedGameRequestStatus status, ISavedGameMetadata game) => {
+            if (status == SavedGameRequestStatus.Success)
+            {
+                PlayGamesPlatform.Instance.SavedGame.ReadBinaryData(game, (SavedGameRequestStatus read, byte[] data) => {
+                    // A file never written opens and reads as empty: no cloud save yet.
+                    bool success = read == SavedGameRequestStatus.Success && data.Length > 0;
+                    if (success)
+                        onLoaded(data);
+                    if (result != null)
+                        result(success);
+                });
+            }
+            else if (result != null)
+                result(false);
         });
+    }
+
+    void Open(Action<SavedGameRequestStatus, ISavedGameMetadata> opened)
+    {
+        PlayGamesPlatform.Instance.SavedGame.OpenWithAutomaticConflictResolution(m_FileName, DataSource.ReadCacheOrNetwork,
+            ConflictResolutionStrategy.UseLongestPlaytime, opened);
     }
 }

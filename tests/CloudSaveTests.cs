@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using GooglePlayGames;
+using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +13,7 @@ public class CloudSaveTests : GameTest
 {
 	static Dictionary<string, byte[]> CloudFiles
 	{
-		get { return PlayGamesPlatform.Instance.SavedGame.Files; }
+		get { return ((SavedGameClient)PlayGamesPlatform.Instance.SavedGame).Files; }
 	}
 
 	/// <summary>
@@ -23,7 +24,9 @@ public class CloudSaveTests : GameTest
 	[Fact]
 	public void ACloudSaveRestoresTheProgressButKeepsTheCurrentGemsRunesAndStones()
 	{
+		StartServer();
 		Scene.Boot();
+		Assert.True(FramesUntil(() => CWebCallManager.Instance.bIsConnected));
 		CGoogleManager.Instance.Init();
 		Assert.True(CGoogleManager.Instance.isConnected);
 		CGameInfo gi = CGameInfo.Instance;
@@ -34,7 +37,9 @@ public class CloudSaveTests : GameTest
 		gi[CGameInfo.eSkillType.ATTACK] = 7;
 		gi.m_NewSkillCoolTime[0] = 123;
 		gi.Save();
-		Assert.Equal(gi.ToByteArray(), Assert.Single(CloudFiles).Value);
+		byte[] saved = gi.ToByteArray();
+		Frames(2);
+		Assert.Equal(saved, Assert.Single(CloudFiles).Value);
 
 		gi.CurMapIdx = 9;
 		gi[CGameInfo.eGoodsType.MONEY] = 1;
@@ -48,16 +53,20 @@ public class CloudSaveTests : GameTest
 		CNormalPopup ask = (CNormalPopup)CPopupManager.Instance.m_Items[(int)CPopupManager.eType.NORMAL];
 		Assert.Equal(CResourceManager.Instance["uistring"]["repaircaution"], ask.m_Text.text);
 		Assert.Equal(9, gi.CurMapIdx);
+		long before = CWebCallManager.Instance.GetTickCount();
 		ask.OnOkCallback();
+		Assert.True(CLoadingPopup.Instance.gameObject.activeSelf);
+		Frames(2);
 
+		Assert.False(CLoadingPopup.Instance.gameObject.activeSelf);
 		Assert.Equal(4, gi.CurMapIdx);
 		Assert.Equal(5000, gi[CGameInfo.eGoodsType.MONEY]);
 		Assert.Equal(7, gi[CGameInfo.eSkillType.ATTACK]);
 		Assert.Equal(300, gi[CGameInfo.eGoodsType.GEM]);
 		Assert.Equal(40, gi[CGameInfo.eGoodsType.RUNE]);
 		Assert.Equal(2, gi[CGameInfo.eGoodsType.ENHANCESTONE]);
-		// OnRepairEndCallback ran: the gift stamps restart (at the server time, 0 offline).
-		Assert.Equal(0, gi.m_NewSkillCoolTime[0]);
+		// OnRepairEndCallback ran: the gift stamps restart at the server time.
+		Assert.InRange(gi.m_NewSkillCoolTime[0], before, CWebCallManager.Instance.GetTickCount());
 		// NewGame: the party enters the restored chapter.
 		Assert.Equal(CHero.eStatus.ENTRANDE, CPartyManager.Instance.GetLeader().m_Status);
 		Assert.Equal(0, Engine.ErrorCount);
@@ -72,13 +81,16 @@ public class CloudSaveTests : GameTest
 		bool? result = null;
 		CGameInfo.Instance.CurMapIdx = 3;
 		CGoogleManager.Instance.Rapair(ok => result = ok);
+		Frames(2);
 		Assert.False(result);
 		Assert.Equal(3, CGameInfo.Instance.CurMapIdx);
 
 		CGameInfo.Instance.MaxOpendMapIdx = 25;
 		CGameInfo.Instance.Save();
+		Frames(2);
 		CGameInfo.Instance.CurMapIdx = 8;
 		CGoogleManager.Instance.Rapair(ok => result = ok);
+		Frames(2);
 		Assert.True(result);
 		Assert.Equal(3, CGameInfo.Instance.CurMapIdx);
 	}
@@ -93,6 +105,7 @@ public class CloudSaveTests : GameTest
 		Assert.False(CGoogleManager.Instance.isConnected);
 		CGameInfo.Instance.MaxOpendMapIdx = 20;
 		CGameInfo.Instance.Save();
+		Frames(2);
 		Assert.Empty(CloudFiles);
 		CMainTap.Instance.m_TapPages[0].GetComponent<CHomePage>().OnCloudBtnClick();
 		CNormalPopup popup = (CNormalPopup)CPopupManager.Instance.m_Items[(int)CPopupManager.eType.NORMAL];
@@ -103,6 +116,7 @@ public class CloudSaveTests : GameTest
 		Assert.True(CGoogleManager.Instance.isConnected);
 		CGameInfo.Instance.MaxOpendMapIdx = 19;
 		CGameInfo.Instance.Save();
+		Frames(2);
 		Assert.Empty(CloudFiles);
 	}
 }

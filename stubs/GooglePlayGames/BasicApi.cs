@@ -1,5 +1,6 @@
 // Stand-in for the Google Play Games plugin's BasicApi types: the client configuration the game builds,
-// and the two types src/GooglePlayGames/IClientImpl.cs names (nothing calls into them).
+// the data source the saved-games client takes, and the two types src/GooglePlayGames/IClientImpl.cs names
+// (nothing calls into them).
 namespace GooglePlayGames.BasicApi
 {
 	public class PlayGamesClientConfiguration
@@ -26,6 +27,11 @@ namespace GooglePlayGames.BasicApi
 				return new PlayGamesClientConfiguration(m_SavedGames);
 			}
 		}
+	}
+
+	public enum DataSource
+	{
+		ReadCacheOrNetwork
 	}
 
 	public enum CommonStatusCodes

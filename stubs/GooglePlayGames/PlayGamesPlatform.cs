@@ -1,11 +1,12 @@
 // Stand-in for the Google Play Games plugin's PlayGamesPlatform: a local player who always signs in
-// (unless a test says otherwise), and leaderboards, achievements and saved games kept in memory where a
-// test can read them. Every answer comes through the callback at once.
+// (unless a test says otherwise), and leaderboards and achievements kept in memory where a test can read them
+// (saved games: SavedGame.cs). These answer through the callback at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
 
 namespace GooglePlayGames
 {
@@ -46,7 +47,7 @@ namespace GooglePlayGames
 
 		public PlayGamesClientConfiguration Configuration;
 		public readonly LocalPlayer Player = new LocalPlayer();
-		public readonly SavedGameClient SavedGame;
+		public readonly ISavedGameClient SavedGame;
 		/// <summary>Last score reported per leaderboard id.</summary>
 		public readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
 		/// <summary>Sum of the steps given to IncrementAchievement per achievement id.</summary>
@@ -59,7 +60,7 @@ namespace GooglePlayGames
 		PlayGamesPlatform(PlayGamesClientConfiguration configuration)
 		{
 			Configuration = configuration;
-			SavedGame = new SavedGameClient(this);
+			SavedGame = new SavedGameClient(Player);
 		}
 
 		public ILocalUser localUser
@@ -154,35 +155,6 @@ namespace GooglePlayGames
 		public string id
 		{
 			get { return "local-player"; }
-		}
-	}
-
-	/// <summary>Cloud saves: bytes kept per file name in memory. Fails while the player is signed out.</summary>
-	public class SavedGameClient
-	{
-		readonly PlayGamesPlatform m_Platform;
-		public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
-
-		public SavedGameClient(PlayGamesPlatform platform)
-		{
-			m_Platform = platform;
-		}
-
-		public void Write(string fileName, byte[] data, Action<bool> callback)
-		{
-			bool ok = m_Platform.Player.authenticated && fileName != null && data != null;
-			if (ok)
-				Files[fileName] = (byte[])data.Clone();
-			if (callback != null)
-				callback(ok);
-		}
-
-		public void Read(string fileName, Action<bool, byte[]> callback)
-		{
-			byte[] data = null;
-			bool ok = m_Platform.Player.authenticated && fileName != null && Files.TryGetValue(fileName, out data);
-			if (callback != null)
-				callback(ok, ok ? (byte[])data.Clone() : null);
 		}
 	}
 }
