@@ -5,26 +5,16 @@ namespace GooglePlayGames.BasicApi
 {
 	public class PlayGamesClientConfiguration
 	{
-		public readonly bool SavedGamesEnabled;
-
-		PlayGamesClientConfiguration(bool savedGames)
-		{
-			SavedGamesEnabled = savedGames;
-		}
-
 		public class Builder
 		{
-			bool m_SavedGames;
-
 			public Builder EnableSavedGames()
 			{
-				m_SavedGames = true;
 				return this;
 			}
 
 			public PlayGamesClientConfiguration Build()
 			{
-				return new PlayGamesClientConfiguration(m_SavedGames);
+				return new PlayGamesClientConfiguration();
 			}
 		}
 	}
@@ -36,7 +26,6 @@ namespace GooglePlayGames.BasicApi
 
 	public enum CommonStatusCodes
 	{
-		Success
 	}
 
 	public class PlayerStats

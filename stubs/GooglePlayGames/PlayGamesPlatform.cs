@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games plugin's PlayGamesPlatform: a local player who always signs in
-// (unless a test says otherwise), and leaderboards and achievements kept in memory where a test can read them
-// (saved games: SavedGame.cs). These answer through the callback at once.
+// (unless a test says otherwise), and leaderboard scores kept in memory where a test can read them (saved games:
+// SavedGame.cs). Sign-in, scores and achievements answer through the callback at once.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,22 +14,20 @@ namespace GooglePlayGames
 	{
 		static PlayGamesPlatform s_Instance;
 
-		/// <summary>The platform; made with a default configuration on first use.</summary>
+		/// <summary>The platform; made on first use.</summary>
 		public static PlayGamesPlatform Instance
 		{
 			get
 			{
 				if (s_Instance == null)
-					s_Instance = new PlayGamesPlatform(new PlayGamesClientConfiguration.Builder().Build());
+					s_Instance = new PlayGamesPlatform();
 				return s_Instance;
 			}
 		}
 
-		/// <summary>Keeps the first configuration: later calls leave the existing platform (and what it holds) as it is.</summary>
+		/// <summary>The configuration changes nothing here: the platform is made on first use and kept until Reset.</summary>
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration)
 		{
-			if (s_Instance == null)
-				s_Instance = new PlayGamesPlatform(configuration);
 		}
 
 		/// <summary>Makes this platform Social.Active, so Social.localUser is its local player.</summary>
@@ -45,32 +43,19 @@ namespace GooglePlayGames
 			s_Instance = null;
 		}
 
-		public PlayGamesClientConfiguration Configuration;
 		public readonly LocalPlayer Player = new LocalPlayer();
 		public readonly ISavedGameClient SavedGame;
 		/// <summary>Last score reported per leaderboard id.</summary>
 		public readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
-		/// <summary>Sum of the steps given to IncrementAchievement per achievement id.</summary>
-		public readonly Dictionary<string, int> Increments = new Dictionary<string, int>();
-		/// <summary>Last progress reported through ReportProgress per achievement id.</summary>
-		public readonly Dictionary<string, double> Progress = new Dictionary<string, double>();
-		public int AchievementsUIShown;
-		public int LeaderboardUIShown;
 
-		PlayGamesPlatform(PlayGamesClientConfiguration configuration)
+		PlayGamesPlatform()
 		{
-			Configuration = configuration;
 			SavedGame = new SavedGameClient(Player);
 		}
 
 		public ILocalUser localUser
 		{
 			get { return Player; }
-		}
-
-		public bool IsAuthenticated()
-		{
-			return Player.authenticated;
 		}
 
 		public string GetUserId()
@@ -80,24 +65,14 @@ namespace GooglePlayGames
 
 		public void IncrementAchievement(string achievementID, int steps, Action<bool> callback)
 		{
-			bool ok = Player.authenticated;
-			if (ok)
-			{
-				int cur;
-				Increments.TryGetValue(achievementID, out cur);
-				Increments[achievementID] = cur + steps;
-			}
 			if (callback != null)
-				callback(ok);
+				callback(Player.authenticated);
 		}
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			bool ok = Player.authenticated;
-			if (ok)
-				Progress[achievementID] = progress;
 			if (callback != null)
-				callback(ok);
+				callback(Player.authenticated);
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)
@@ -112,13 +87,11 @@ namespace GooglePlayGames
 		public void ShowAchievementsUI()
 		{
 			Debug.Log("PlayGames: achievements UI");
-			AchievementsUIShown++;
 		}
 
 		public void ShowLeaderboardUI()
 		{
 			Debug.Log("PlayGames: leaderboard UI");
-			LeaderboardUIShown++;
 		}
 	}
 
@@ -134,12 +107,6 @@ namespace GooglePlayGames
 			Debug.Log("PlayGames: sign-in " + (m_Authenticated ? "succeeded" : "failed"));
 			if (callback != null)
 				callback(m_Authenticated);
-		}
-
-		/// <summary>For tests: signs the player out.</summary>
-		public void SignOut()
-		{
-			m_Authenticated = false;
 		}
 
 		public bool authenticated

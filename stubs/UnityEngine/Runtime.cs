@@ -301,28 +301,11 @@ namespace UnityEngine
 
 	public static class Social
 	{
-		public static ISocialPlatform Active { get; set; } = new LocalPlatform();
+		public static ISocialPlatform Active { get; set; }
 
 		public static ILocalUser localUser
 		{
 			get { return Active.localUser; }
-		}
-
-		sealed class LocalPlatform : ISocialPlatform, ILocalUser
-		{
-			public ILocalUser localUser { get { return this; } }
-			public string userName { get { return "Player"; } }
-			public string id { get { return "local-player"; } }
-			public bool authenticated { get; private set; }
-
-			public void Authenticate(Action<bool> callback)
-			{
-				authenticated = true;
-				if (callback != null)
-				{
-					callback(true);
-				}
-			}
 		}
 	}
 }
@@ -337,13 +320,11 @@ namespace UnityEngine.SocialPlatforms
 	public interface IUserProfile
 	{
 		string userName { get; }
-		string id { get; }
 	}
 
 	public interface ILocalUser : IUserProfile
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 }
 
