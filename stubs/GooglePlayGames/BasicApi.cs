@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games plugin's BasicApi types: the client configuration the game builds,
-// the data source the saved-games client takes, and the two types src/GooglePlayGames/IClientImpl.cs names
+// and the two types src/GooglePlayGames/IClientImpl.cs names
 // (nothing calls into them).
 namespace GooglePlayGames.BasicApi
 {
@@ -17,11 +17,6 @@ namespace GooglePlayGames.BasicApi
 				return new PlayGamesClientConfiguration();
 			}
 		}
-	}
-
-	public enum DataSource
-	{
-		ReadCacheOrNetwork
 	}
 
 	public enum CommonStatusCodes
