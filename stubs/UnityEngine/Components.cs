@@ -1,8 +1,6 @@
 // Stand-in for Unity's built-in components and assets (Renderer, SpriteRenderer, Camera, Canvas, ParticleSystem,
 // AudioSource, Collider2D, BoxCollider2D, Rigidbody2D, Sprite, AudioClip, TextAsset): nothing is drawn or played,
 // the members hold state only. Trigger overlap of box colliders is checked by Engine.Step.
-using System.Text;
-
 namespace UnityEngine
 {
 	public class Sprite : Object
@@ -20,11 +18,6 @@ namespace UnityEngine
 		public byte[] bytes
 		{
 			get { return m_Bytes; }
-		}
-
-		public string text
-		{
-			get { return Encoding.UTF8.GetString(m_Bytes); }
 		}
 	}
 
@@ -56,8 +49,6 @@ namespace UnityEngine
 		internal bool m_Loop = true;
 		internal float m_Duration = 5f;
 
-		public bool isPlaying { get; private set; }
-
 		public MainModule main
 		{
 			get { return new MainModule(this); }
@@ -65,22 +56,18 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			isPlaying = true;
 		}
 
 		public void Play(bool withChildren)
 		{
-			isPlaying = true;
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
 		}
 
 		public void Stop(bool withChildren)
 		{
-			isPlaying = false;
 		}
 
 		public struct MainModule
@@ -111,12 +98,9 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public bool isPlaying { get; private set; }
 
-		// A null clip plays nothing, as the art and sound are not shipped.
 		public void Play()
 		{
-			isPlaying = clip != null;
 		}
 
 		public void PlayOneShot(AudioClip clip)
@@ -125,7 +109,6 @@ namespace UnityEngine
 
 		public void Stop()
 		{
-			isPlaying = false;
 		}
 	}
 

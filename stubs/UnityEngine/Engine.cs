@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop (not a Unity API): the scene list, the frame step (Start, trigger checks, Update,
-// coroutines), message calls by reflection, Instantiate and Destroy. Engine.Step / Engine.Reset are the entry points the
-// example and the tests call.
+// coroutines), message calls by reflection, Instantiate and DestroyImmediate. Engine.Step / Engine.Reset are the entry
+// points the example and the tests call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,7 +15,6 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<Collider2D> s_Colliders = new List<Collider2D>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-		static readonly List<Object> s_PendingDestroy = new List<Object>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static HashSet<long> s_Touching = new HashSet<long>();
 		static int s_NextColliderId;
@@ -40,9 +39,7 @@ namespace UnityEngine
 
 		// Recorded outside effects (Unity has no such members).
 		public static string LoadedScene { get; internal set; }
-		public static bool QuitRequested { get; internal set; }
 		public static string OpenedUrl { get; internal set; }
-		public static int VibrateCount { get; internal set; }
 
 		// Number of Debug.LogError / LogException calls (including exceptions caught in messages and coroutines) since Reset.
 		public static int ErrorCount
@@ -50,11 +47,8 @@ namespace UnityEngine
 			get { return s_ErrorCount; }
 		}
 
-		// OnTriggerEnter2D between overlapping BoxCollider2Ds (one a trigger, one with a Rigidbody2D), checked each Step.
-		public static bool TriggersEnabled { get; set; } = true;
-
 		// One frame: advances Time, runs pending Starts, trigger checks, Updates (of behaviours that existed at the frame's
-		// start), coroutines, then the Destroy calls of the frame.
+		// start), then coroutines.
 		public static void Step(float deltaTime = 1f / 30f)
 		{
 			Time.s_FrameCount++;
@@ -70,10 +64,7 @@ namespace UnityEngine
 					Send(b, "Start");
 				}
 			}
-			if (TriggersEnabled)
-			{
-				CheckTriggers();
-			}
+			CheckTriggers();
 			foreach (MonoBehaviour b in list)
 			{
 				if (!b.m_Destroyed && b.m_Live && b.m_Started)
@@ -97,12 +88,6 @@ namespace UnityEngine
 				}
 			}
 			s_Coroutines.RemoveAll(c => c.m_Done);
-			Object[] pending = s_PendingDestroy.ToArray();
-			s_PendingDestroy.Clear();
-			foreach (Object obj in pending)
-			{
-				DestroyNow(obj);
-			}
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
 		}
 
@@ -126,7 +111,6 @@ namespace UnityEngine
 			s_Behaviours.Clear();
 			s_Colliders.Clear();
 			s_Coroutines.Clear();
-			s_PendingDestroy.Clear();
 			s_Touching.Clear();
 			s_Time = 0;
 			Time.s_Time = 0;
@@ -134,9 +118,7 @@ namespace UnityEngine
 			Time.s_FrameCount = 0;
 			Screen.SetResolution(1280, 720, true);
 			LoadedScene = null;
-			QuitRequested = false;
 			OpenedUrl = null;
-			VibrateCount = 0;
 			s_ErrorCount = 0;
 		}
 
@@ -301,7 +283,7 @@ namespace UnityEngine
 			}
 			if (owner.m_Destroyed || !owner.m_GameObject.activeInHierarchy)
 			{
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("StartCoroutine on " + owner.name + ": the object is inactive or destroyed; nothing runs");
 				return null;
 			}
 			Coroutine co = new Coroutine();
@@ -470,14 +452,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void DestroyLater(Object obj)
-		{
-			if (!ReferenceEquals(obj, null))
-			{
-				s_PendingDestroy.Add(obj);
-			}
-		}
-
 		// Runs OnDisable then OnDestroy, marks the object (and a GameObject's children and components) destroyed and removes
 		// it from the scene, so == null is true afterwards.
 		internal static void DestroyNow(Object obj)
@@ -500,7 +474,7 @@ namespace UnityEngine
 			}
 			else if (comp is Transform)
 			{
-				Debug.LogError("Destroying the Transform component is not permitted; destroy the GameObject instead.");
+				Debug.LogError("DestroyImmediate: a Transform goes only with its GameObject");
 				return;
 			}
 			else if (comp != null)
@@ -554,14 +528,14 @@ namespace UnityEngine
 			}
 		}
 
-		// Unity's Instantiate: a GameObject (or a component's GameObject) is cloned with its children and components; fields
-		// that Unity serializes (public, of serializable types) are copied and references into the cloned tree point at the
-		// clones; the clone joins the scene and its Awake / OnEnable run.
+		// Instantiate: a GameObject (or a component's GameObject) is cloned with its children and components; the fields
+		// CopyFields picks are copied and references into the cloned tree point at the clones; the clone joins the scene and
+		// its Awake / OnEnable run.
 		internal static Object Clone(Object original)
 		{
 			if (original == null)
 			{
-				throw new ArgumentException("The Object you want to instantiate is null.");
+				throw new ArgumentException("Instantiate was given null");
 			}
 			GameObject go = original as GameObject;
 			Component comp = original as Component;
@@ -645,7 +619,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		// Engine types (namespace UnityEngine*) copy all their state; other types copy what Unity serializes.
+		// Engine types (namespace UnityEngine*) copy all their state; game types copy their public fields of plain kinds.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			Behaviour fb = from as Behaviour;
@@ -658,7 +632,7 @@ namespace UnityEngine
 				bool engine = t.Namespace != null && t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
-					if (engine || IsSerialized(f))
+					if (engine || (f.IsPublic && !f.IsInitOnly && IsCopied(f.FieldType)))
 					{
 						f.SetValue(to, Remap(f.GetValue(from), map));
 					}
@@ -666,50 +640,19 @@ namespace UnityEngine
 			}
 		}
 
-		static bool IsSerialized(FieldInfo f)
+		// A value, an engine struct or object, or an array or list of those; anything else (a dictionary, a delegate, a
+		// game class) starts fresh in the clone.
+		static bool IsCopied(Type t)
 		{
-			if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false))
-			{
-				return false;
-			}
-			if (!f.IsPublic)
-			{
-				bool marked = false;
-				foreach (object a in f.GetCustomAttributes(false))
-				{
-					marked |= a.GetType().Name == "SerializeField";
-				}
-				if (!marked)
-				{
-					return false;
-				}
-			}
-			return IsSerializable(f.FieldType, true);
-		}
-
-		static bool IsSerializable(Type t, bool allowCollection)
-		{
-			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
-			{
-				return true;
-			}
-			if (typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t.IsPointer)
-			{
-				return false;
-			}
 			if (t.IsArray)
 			{
-				return allowCollection && t.GetArrayRank() == 1 && IsSerializable(t.GetElementType(), false);
+				t = t.GetElementType();
 			}
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			{
-				return allowCollection && IsSerializable(t.GetGenericArguments()[0], false);
+				t = t.GetGenericArguments()[0];
 			}
-			if (t.Namespace != null && t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal) && t.IsValueType)
-			{
-				return true;
-			}
-			return t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly;
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsValueType && t.Namespace == "UnityEngine");
 		}
 
 		// Objects of the cloned tree become their clones; arrays and lists are copied (Unity gives each clone its own).

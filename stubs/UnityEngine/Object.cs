@@ -64,19 +64,9 @@ namespace UnityEngine
 			return name + " (" + GetType().FullName + ")";
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			return Engine.Clone(original);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Engine.Clone(original);
-		}
-
-		public static void Destroy(Object obj)
-		{
-			Engine.DestroyLater(obj);
 		}
 
 		public static void DestroyImmediate(Object obj)
@@ -276,7 +266,7 @@ namespace UnityEngine
 			}
 			if (!found)
 			{
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("SendMessage: no behaviour on " + m_Name + " has a method " + methodName);
 			}
 		}
 	}
@@ -320,11 +310,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>()
 		{
 			return m_GameObject.GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			return m_GameObject.GetComponentsInChildren<T>(includeInactive);
 		}
 	}
 
@@ -402,15 +387,10 @@ namespace UnityEngine
 			IEnumerator routine = Engine.Call(this, methodName) as IEnumerator;
 			if (routine == null)
 			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				Debug.LogError("StartCoroutine: " + methodName + " is not a method returning IEnumerator");
 				return null;
 			}
 			return Engine.StartCoroutine(this, routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
 		}
 	}
 

@@ -47,16 +47,13 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		IPhonePlayer = 8,
-		Android = 11
+		IPhonePlayer,
+		Android
 	}
 
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+		Korean
 	}
 
 	public static class Application
@@ -81,19 +78,10 @@ namespace UnityEngine
 			get { return RuntimePlatform.Android; }
 		}
 
-		// Korean unless GAME_SYSTEM_LANGUAGE names another SystemLanguage value.
+		// A Korean phone.
 		public static SystemLanguage systemLanguage
 		{
-			get
-			{
-				SystemLanguage lang;
-				string name = Environment.GetEnvironmentVariable("GAME_SYSTEM_LANGUAGE");
-				if (!string.IsNullOrEmpty(name) && Enum.TryParse(name, true, out lang))
-				{
-					return lang;
-				}
-				return SystemLanguage.Korean;
-			}
+			get { return SystemLanguage.Korean; }
 		}
 
 		public static void OpenURL(string url)
@@ -104,7 +92,6 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			Engine.QuitRequested = true;
 			Debug.Log("Application.Quit");
 		}
 	}
@@ -134,15 +121,15 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
+		// There is no motor to run.
 		public static void Vibrate()
 		{
-			Engine.VibrateCount++;
 		}
 	}
 
 	public enum KeyCode
 	{
-		Escape = 27
+		Escape
 	}
 
 	public static class Input
@@ -155,18 +142,15 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		static readonly Dictionary<string, int> s_Layers = new Dictionary<string, int>
-		{
-			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 }
-		};
+		static readonly Dictionary<string, int> s_Layers = new Dictionary<string, int>();
 
-		// Unknown names get the next free user layer (8 and up), so the index is stable per name.
+		// Each name gets its own number the first time it is asked for, and keeps it.
 		public static int NameToLayer(string layerName)
 		{
 			int layer;
 			if (!s_Layers.TryGetValue(layerName, out layer))
 			{
-				layer = 8 + s_Layers.Count - 5;
+				layer = s_Layers.Count;
 				s_Layers[layerName] = layer;
 			}
 			return layer;

@@ -61,7 +61,7 @@ namespace UnityEngine
 			{
 				if (target == null)
 				{
-					m_Error = "Cannot resolve destination host";
+					m_Error = "no network: GAME_SERVER_URL is not set";
 					return;
 				}
 				HttpResponseMessage response = fields == null
@@ -77,7 +77,7 @@ namespace UnityEngine
 			}
 			catch (Exception ex)
 			{
-				m_Error = ex is TaskCanceledException ? "Request timeout" : ex.Message;
+				m_Error = ex is TaskCanceledException ? "no answer within 10 s" : ex.Message;
 			}
 		}
 
