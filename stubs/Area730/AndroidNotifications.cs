@@ -1,5 +1,5 @@
 // Stand-in for the Area730 Android local notifications plugin: scheduled notifications are kept in
-// AndroidNotifications.Scheduled (by id, with every value set on the builder) and clear removes them.
+// AndroidNotifications.Scheduled (by id, with id, title, body and delay) and clear removes them.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,17 +10,8 @@ namespace Area730.Notifications
 		public int Id;
 		public string Title;
 		public string Body;
-		public string Ticker;
-		public int Defaults;
-		public bool AlertOnlyOnce;
 		/// <summary>Delay before it shows, in milliseconds.</summary>
 		public long Delay;
-		public bool Repeating;
-		public bool AutoCancel;
-		public string Group;
-		public string LargeIcon;
-		public string SmallIcon;
-		public string Sound;
 
 		internal Notification Copy()
 		{
@@ -41,19 +32,16 @@ namespace Area730.Notifications
 
 		public NotificationBuilder setTicker(string ticker)
 		{
-			m_N.Ticker = ticker;
 			return this;
 		}
 
 		public NotificationBuilder setDefaults(int defaults)
 		{
-			m_N.Defaults = defaults;
 			return this;
 		}
 
 		public NotificationBuilder setAlertOnlyOnce(bool alertOnlyOnce)
 		{
-			m_N.AlertOnlyOnce = alertOnlyOnce;
 			return this;
 		}
 
@@ -65,37 +53,31 @@ namespace Area730.Notifications
 
 		public NotificationBuilder setRepeating(bool repeating)
 		{
-			m_N.Repeating = repeating;
 			return this;
 		}
 
 		public NotificationBuilder setAutoCancel(bool autoCancel)
 		{
-			m_N.AutoCancel = autoCancel;
 			return this;
 		}
 
 		public NotificationBuilder setGroup(string group)
 		{
-			m_N.Group = group;
 			return this;
 		}
 
 		public NotificationBuilder setLargeIcon(string icon)
 		{
-			m_N.LargeIcon = icon;
 			return this;
 		}
 
 		public NotificationBuilder setSmallIcon(string icon)
 		{
-			m_N.SmallIcon = icon;
 			return this;
 		}
 
 		public NotificationBuilder setSound(string sound)
 		{
-			m_N.Sound = sound;
 			return this;
 		}
 

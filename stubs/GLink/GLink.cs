@@ -1,5 +1,4 @@
-// Stand-in for the Naver cafe SDK (GLink): no cafe; each call is logged and recorded in Calls.
-using System.Collections.Generic;
+// Stand-in for the Naver cafe SDK (GLink): no cafe; each call is logged.
 using UnityEngine;
 
 public class GLink
@@ -13,21 +12,13 @@ public class GLink
 		return s_Instance;
 	}
 
-	public readonly List<string> Calls = new List<string>();
-
 	public void setWidgetStartPosition(bool isLeft, int heightPercentage)
 	{
-		Record("setWidgetStartPosition(" + isLeft + ", " + heightPercentage + ")");
+		Debug.Log("GLink: setWidgetStartPosition(" + isLeft + ", " + heightPercentage + ")");
 	}
 
 	public void executeArticle(int articleId)
 	{
-		Record("executeArticle(" + articleId + ")");
-	}
-
-	void Record(string call)
-	{
-		Calls.Add(call);
-		Debug.Log("GLink: " + call);
+		Debug.Log("GLink: executeArticle(" + articleId + ")");
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Prime31 Google IAB plugin: billing answers unpaid. purchaseProduct raises
 // purchaseFailedEvent at once; purchaseSucceededEvent is raised only by a test's own call to
-// GoogleIABManager.RaisePurchaseSucceeded. Calls are recorded for tests.
+// GoogleIABManager.RaisePurchaseSucceeded. The public key and the purchase requests are kept for tests.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,13 +9,8 @@ namespace Prime31
 {
 	public static class GoogleIAB
 	{
-		/// <summary>Error text and response code sent with every purchaseFailedEvent.</summary>
-		public static string FailureMessage = "billing unavailable";
-		public static int FailureResponse = 3;
 		public static string PublicKey;
-		public static readonly List<string> QueriedSkus = new List<string>();
 		public static readonly List<string> PurchaseRequests = new List<string>();
-		public static readonly List<string> Consumed = new List<string>();
 
 		public static void init(string publicKey)
 		{
@@ -24,20 +19,17 @@ namespace Prime31
 
 		public static void queryInventory(string[] skus)
 		{
-			if (skus != null)
-				QueriedSkus.AddRange(skus);
 		}
 
 		public static void purchaseProduct(string sku)
 		{
 			PurchaseRequests.Add(sku);
-			Debug.Log("GoogleIAB: purchase of " + sku + " refused: " + FailureMessage);
-			GoogleIABManager.RaisePurchaseFailed(FailureMessage, FailureResponse);
+			Debug.Log("GoogleIAB: purchase of " + sku + " refused: billing unavailable");
+			GoogleIABManager.RaisePurchaseFailed("billing unavailable", 3);
 		}
 
 		public static void consumeProduct(string sku)
 		{
-			Consumed.Add(sku);
 		}
 	}
 

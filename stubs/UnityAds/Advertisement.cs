@@ -1,7 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): a rewarded ad that is always ready and reports
 // Finished through ShowOptions.resultCallback at once. Tests can set Ready and the next result.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
@@ -23,8 +22,6 @@ namespace UnityEngine.Advertisements
 		public static bool Ready = true;
 		/// <summary>Result of the next Show; goes back to Finished once used.</summary>
 		public static ShowResult NextResult = ShowResult.Finished;
-		/// <summary>Placement ids of every Show call.</summary>
-		public static readonly List<string> Shown = new List<string>();
 
 		public static bool IsReady(string placementId)
 		{
@@ -33,7 +30,6 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId, ShowOptions options)
 		{
-			Shown.Add(placementId);
 			ShowResult result = Ready ? NextResult : ShowResult.Failed;
 			NextResult = ShowResult.Finished;
 			Debug.Log("UnityAds: " + placementId + " " + result);

@@ -13,12 +13,9 @@ public static class Vungle
 	public static bool AdAvailable = true;
 	/// <summary>Whether the views played count as completed.</summary>
 	public static bool CompletedView = true;
-	public static string AppId;
-	public static int PlayCount;
 
 	public static void init(string androidAppId, string iosAppId, string windowsAppId)
 	{
-		AppId = androidAppId;
 		if (adPlayableEvent != null)
 			adPlayableEvent(AdAvailable);
 	}
@@ -35,7 +32,6 @@ public static class Vungle
 			Debug.Log("Vungle: no ad available");
 			return;
 		}
-		PlayCount++;
 		if (onAdStartedEvent != null)
 			onAdStartedEvent();
 		AdFinishedEventArgs args = new AdFinishedEventArgs();
