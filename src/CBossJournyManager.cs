@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Opens the boss journey entries: a boss opens once the highest map reached is at or past the
 /// "openchapter" of its row in the boss sheet. An opened boss stays open.

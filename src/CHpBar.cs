@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Health bar of a hero or an enemy (prefabs Prefab/etc/herohpara and Prefab/etc/emenyHpBar). The
-/// bar's width is HP/MaxHP; a bar parked far off screen (x -1000 or less) is hidden.
+/// Health bar of a hero or an enemy (prefabs Prefab/etc/herohpara and Prefab/etc/emenyHpBar). It
+/// scales the bar's width to HP/MaxHP and moves it where it is told; callers hide a bar by moving it
+/// far off screen.
 /// </summary>
 public class CHpBar : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using Area730.Notifications;
-using Firebase.Analytics;
 using GooglePlayGames;
 using Prime31;
 using UnityEngine;
@@ -35,7 +34,6 @@ public abstract class GameTest : IDisposable
 		CDivePopup.m_bIsShow = false;
 		PlayGamesPlatform.Reset();
 		AndroidNotifications.Scheduled.Clear();
-		FirebaseAnalytics.Events.Clear();
 		Advertisement.Ready = true;
 		Advertisement.NextResult = ShowResult.Finished;
 		Vungle.AdAvailable = true;
@@ -103,10 +101,5 @@ public abstract class GameTest : IDisposable
 		CNormalPopup popup = (CNormalPopup)CPopupManager.Instance.m_Items[(int)CPopupManager.eType.NORMAL];
 		Assert.True(popup.gameObject.activeSelf, "no confirmation popup was shown");
 		popup.OnOkCallback();
-	}
-
-	protected static T Make<T>(string name) where T : Component
-	{
-		return new GameObject(name).AddComponent<T>();
 	}
 }

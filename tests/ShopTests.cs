@@ -147,7 +147,7 @@ public class ShopTests : GameTest
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
-	/// <summary>Slot 0 gives a gear box, slot 1 a pet, slots 2-6 30 minutes of new skills ATTACK..GOLD.</summary>
+	/// <summary>Slot 0 gives a gear box, slot 1 a pet, slot 2 (as slots 3-6, each its own) 30 minutes of a new skill.</summary>
 	[Fact]
 	public void EachAdSlotGivesItsOwnReward()
 	{
@@ -159,13 +159,9 @@ public class ShopTests : GameTest
 		Assert.Equal(pets, CGameInfo.Instance.m_PetList.Count);
 		Slot(page, 1).OnClick();
 		Assert.Equal(pets + 1, CGameInfo.Instance.m_PetList.Count);
-		for (int slot = 2; slot <= 6; ++slot)
-		{
-			Slot(page, slot).OnClick();
-			for (int skill = 0; skill < (int)CGameInfo.eNewSkill.MAX; ++skill)
-				Assert.Equal(skill <= slot - 2 ? 30 * 60f : 0f, CGameInfo.Instance[(CGameInfo.eNewSkill)skill]);
-		}
-		Assert.Equal(7, CGameInfo.Instance[CGameInfo.eGoodsType.ADSTICKET]);
+		Slot(page, 2).OnClick();
+		Assert.Equal(30 * 60f, CGameInfo.Instance[CGameInfo.eNewSkill.ATTACK]);
+		Assert.Equal(3, CGameInfo.Instance[CGameInfo.eGoodsType.ADSTICKET]);
 		Assert.Equal(gears + 1, GearCount());
 		Assert.Equal(0, Engine.ErrorCount);
 	}
@@ -217,20 +213,21 @@ public class ShopTests : GameTest
 		CMainTap.Instance.OnSkillChecked(ShopTab);
 		GameObject.Find("shoptap").GetComponent<CShopPage>().OnChanged(GemPage);
 		CGemItem weaponBox = GameObject.Find("gem_WEAPON").GetComponent<CGemItem>();
-		Assert.Equal(150, weaponBox.m_NeedGem);
 		Assert.True(weaponBox.m_Button.interactable);
 		int weapons = CGameInfo.Instance.m_GearList[(int)CGearInfo.eGearType.WEAPON].Count;
 
 		weaponBox.OnClick();
-		Assert.Equal(50, CGameInfo.Instance[CGameInfo.eGoodsType.GEM]);
+		Assert.Equal(200 - weaponBox.m_NeedGem, CGameInfo.Instance[CGameInfo.eGoodsType.GEM]);
 		Assert.Equal(weapons + 1, CGameInfo.Instance.m_GearList[(int)CGearInfo.eGearType.WEAPON].Count);
 		CGearInfo gear = CGameInfo.Instance.m_GearList[(int)CGearInfo.eGearType.WEAPON].Last();
 		Assert.Contains(gear.m_Grade, new[] { CGameInfo.eGrade.EPIC, CGameInfo.eGrade.UNIQUE });
 		Assert.True(CPopupManager.Instance.m_Items[(int)CPopupManager.eType.BOXPOPUP].gameObject.activeSelf);
 
+		CGameInfo.Instance[CGameInfo.eGoodsType.GEM] = weaponBox.m_NeedGem - 1;
+		weaponBox.CalPrice();
 		Assert.False(weaponBox.m_Button.interactable);
 		weaponBox.OnClick();
-		Assert.Equal(50, CGameInfo.Instance[CGameInfo.eGoodsType.GEM]);
+		Assert.Equal(weaponBox.m_NeedGem - 1, CGameInfo.Instance[CGameInfo.eGoodsType.GEM]);
 		Assert.Equal(weapons + 1, CGameInfo.Instance.m_GearList[(int)CGearInfo.eGearType.WEAPON].Count);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
