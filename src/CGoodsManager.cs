@@ -78,24 +78,21 @@ public class CGoodsManager : MonoBehaviour
     public void RemoveCoin(CGoodsBase coin)
     {
         CGameInfo.Instance[CGameInfo.eGoodsType.MONEY] += coin.m_Amount;
-        if (CDivePopup.m_bIsShow)
-            CDivePopup.Instance.PlusMoney(coin.m_Amount);
+        CDivePopup.Instance.PlusMoney(coin.m_Amount);
         coin.m_bIsCreated = false;
     }
 
     public void RemoveGem(CGemObj gem)
     {
         CGameInfo.Instance[CGameInfo.eGoodsType.GEM] += gem.m_Amount;
-        if (CDivePopup.m_bIsShow)
-            CDivePopup.Instance.PlusGem(gem.m_Amount);
+        CDivePopup.Instance.PlusGem(gem.m_Amount);
         gem.m_bIsCreated = false;
     }
 
     public void RemoveRune(CGemObj rune)
     {
         CGameInfo.Instance[CGameInfo.eGoodsType.RUNE] += rune.m_Amount;
-        if (CDivePopup.m_bIsShow)
-            CDivePopup.Instance.PlusRune(rune.m_Amount);
+        CDivePopup.Instance.PlusRune(rune.m_Amount);
         rune.m_bIsCreated = false;
     }
 

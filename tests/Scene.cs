@@ -32,7 +32,8 @@ public static partial class Scene
 
 	/// <summary>
 	/// Only the fight side, on an engine with nothing else: the save (CGameInfo.Init), sound, EffectManager,
-	/// CameraManager and PartyManager (hero and fellow), initialised the way GameMain.Start does.
+	/// CameraManager and PartyManager (hero and fellow), initialised the way GameMain.Start does, and the
+	/// dive popup (hidden) that the pickups tally on.
 	/// </summary>
 	public static CPartyManager Party()
 	{
@@ -41,6 +42,7 @@ public static partial class Scene
 		EffectManager();
 		CameraManager();
 		PartyManager();
+		Fill(Add<CDivePopup>(Root("divePopup")));
 		Activate();
 		CEffectManager.Instance.Init();
 		CCameraManager.Instance.Init();
