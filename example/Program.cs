@@ -33,7 +33,6 @@ static class Program
 		}
 		Scene.LoadMain();
 		Console.WriteLine("save folder: " + Application.persistentDataPath);
-		Console.WriteLine("signed in: " + CGoogleManager.Instance.isConnected + " as " + CGoogleManager.Instance.GetName());
 		Print("start");
 
 		int chapter = CGameInfo.Instance.CurMapIdx;
@@ -48,6 +47,7 @@ static class Program
 				Print("chapter changed");
 			}
 		}
+		Console.WriteLine("signed in: " + CGoogleManager.Instance.isConnected + " as " + CGoogleManager.Instance.GetName());
 		Console.WriteLine("server time: " + CWebCallManager.Instance.GetTickCount());
 		Print("end");
 		return 0;

@@ -28,6 +28,7 @@ public class CloudSaveTests : GameTest
 		Scene.Boot();
 		Assert.True(FramesUntil(() => CWebCallManager.Instance.bIsConnected));
 		CGoogleManager.Instance.Init();
+		Frames(1);
 		Assert.True(CGoogleManager.Instance.isConnected);
 		CGameInfo gi = CGameInfo.Instance;
 		gi.MaxOpendMapIdx = 20;
@@ -78,6 +79,7 @@ public class CloudSaveTests : GameTest
 	{
 		Scene.Boot();
 		CGoogleManager.Instance.Init();
+		Frames(1);
 		bool? result = null;
 		CGameInfo.Instance.CurMapIdx = 3;
 		CGoogleManager.Instance.Rapair(ok => result = ok);
@@ -102,6 +104,7 @@ public class CloudSaveTests : GameTest
 		Scene.Boot();
 		PlayGamesPlatform.Instance.Player.SignInSucceeds = false;
 		CGoogleManager.Instance.Init();
+		Frames(1);
 		Assert.False(CGoogleManager.Instance.isConnected);
 		CGameInfo.Instance.MaxOpendMapIdx = 20;
 		CGameInfo.Instance.Save();
@@ -113,6 +116,7 @@ public class CloudSaveTests : GameTest
 
 		PlayGamesPlatform.Instance.Player.SignInSucceeds = true;
 		CGoogleManager.Instance.Init();
+		Frames(1);
 		Assert.True(CGoogleManager.Instance.isConnected);
 		CGameInfo.Instance.MaxOpendMapIdx = 19;
 		CGameInfo.Instance.Save();

@@ -8,6 +8,7 @@ public class LeaderboardTests : GameTest
 	{
 		CGameInfo.Instance.Init();
 		CGoogleManager.Instance.Init();
+		Frames(1);
 		CGameInfo.Instance.TotalDamage = 123456789;
 		CGameInfo.Instance.MaxOpendMapIdx = 12;
 		CGameInfo.Instance.Save();

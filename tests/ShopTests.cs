@@ -52,6 +52,7 @@ public class ShopTests : GameTest
 		CCashPage cash = OpenShop<CCashPage>(CashPage);
 		cash.OnClick(0);
 		cash.OnClick(5);
+		Frames(1);
 		Assert.Equal(new[] { "spider", "g1000" }, GoogleIAB.PurchaseRequests);
 		Assert.False(CGameInfo.Instance.m_bIsHaveAutoSpider);
 		Assert.Equal(0, CGameInfo.Instance[CGameInfo.eGoodsType.GEM]);
@@ -130,6 +131,7 @@ public class ShopTests : GameTest
 		Assert.True(slot.m_Button.interactable);
 		long before = CWebCallManager.Instance.GetTickCount();
 		slot.OnClick();
+		Frames(1);
 		Assert.Equal(30 * 60f, CGameInfo.Instance[CGameInfo.eNewSkill.ATTACK]);
 		Assert.Equal(1, CGameInfo.Instance[CGameInfo.eGoodsType.ADSTICKET]);
 		Assert.Equal(1, PotionsOnTheGround());
@@ -138,6 +140,7 @@ public class ShopTests : GameTest
 		// The slot shows its cooldown at once, and a second click is dropped.
 		Assert.False(slot.m_Button.interactable);
 		slot.OnClick();
+		Frames(1);
 		Assert.Equal(30 * 60f, CGameInfo.Instance[CGameInfo.eNewSkill.ATTACK]);
 		Assert.Equal(1, CGameInfo.Instance[CGameInfo.eGoodsType.ADSTICKET]);
 
@@ -155,11 +158,14 @@ public class ShopTests : GameTest
 		CAdsPage page = OpenShop<CAdsPage>(AdsPage);
 		int gears = GearCount(), pets = CGameInfo.Instance.m_PetList.Count;
 		Slot(page, 0).OnClick();
+		Frames(1);
 		Assert.Equal(gears + 1, GearCount());
 		Assert.Equal(pets, CGameInfo.Instance.m_PetList.Count);
 		Slot(page, 1).OnClick();
+		Frames(1);
 		Assert.Equal(pets + 1, CGameInfo.Instance.m_PetList.Count);
 		Slot(page, 2).OnClick();
+		Frames(1);
 		Assert.Equal(30 * 60f, CGameInfo.Instance[CGameInfo.eNewSkill.ATTACK]);
 		Assert.Equal(3, CGameInfo.Instance[CGameInfo.eGoodsType.ADSTICKET]);
 		Assert.Equal(gears + 1, GearCount());
@@ -178,6 +184,7 @@ public class ShopTests : GameTest
 		CAdsItem slot = Slot(page, 6);
 		Advertisement.NextResult = ShowResult.Skipped;
 		slot.OnClick();
+		Frames(1);
 		Assert.Equal(0f, CGameInfo.Instance[CGameInfo.eNewSkill.GOLD]);
 		Assert.Equal(0, CGameInfo.Instance[CGameInfo.eGoodsType.ADSTICKET]);
 		Assert.Equal(0, PotionsOnTheGround());
@@ -186,12 +193,14 @@ public class ShopTests : GameTest
 		Advertisement.Ready = false;
 		Vungle.AdAvailable = false;
 		slot.OnClick();
+		Frames(1);
 		CNormalPopup popup = (CNormalPopup)CPopupManager.Instance.m_Items[(int)CPopupManager.eType.NORMAL];
 		Assert.Equal(CResourceManager.Instance["uistring"]["adsnothing"], popup.m_Text.text);
 		Assert.Equal(0, CGameInfo.Instance[CGameInfo.eGoodsType.ADSTICKET]);
 
 		Vungle.AdAvailable = true;
 		slot.OnClick();
+		Frames(1);
 		Assert.Equal(30 * 60f, CGameInfo.Instance[CGameInfo.eNewSkill.GOLD]);
 		Assert.Equal(1, CGameInfo.Instance[CGameInfo.eGoodsType.ADSTICKET]);
 		Assert.Equal(1, PotionsOnTheGround());

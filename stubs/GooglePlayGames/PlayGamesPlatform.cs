@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games plugin's PlayGamesPlatform: a local player who always signs in
 // (unless a test says otherwise), and leaderboard scores kept in memory where a test can read them (saved games:
-// SavedGame.cs). Sign-in, scores and achievements answer through the callback at once.
+// SavedGame.cs). Sign-in, scores and achievements answer through the callback on the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,14 +65,12 @@ namespace GooglePlayGames
 
 		public void IncrementAchievement(string achievementID, int steps, Action<bool> callback)
 		{
-			if (callback != null)
-				callback(Player.authenticated);
+			Answer(callback, Player.authenticated);
 		}
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			if (callback != null)
-				callback(Player.authenticated);
+			Answer(callback, Player.authenticated);
 		}
 
 		public void ReportScore(long score, string board, Action<bool> callback)
@@ -80,8 +78,13 @@ namespace GooglePlayGames
 			bool ok = Player.authenticated;
 			if (ok)
 				Scores[board] = score;
+			Answer(callback, ok);
+		}
+
+		internal static void Answer(Action<bool> callback, bool ok)
+		{
 			if (callback != null)
-				callback(ok);
+				Engine.NextFrame(() => callback(ok));
 		}
 
 		public void ShowAchievementsUI()
@@ -95,7 +98,7 @@ namespace GooglePlayGames
 		}
 	}
 
-	/// <summary>The local player: Authenticate signs in at once while SignInSucceeds is true (the default).</summary>
+	/// <summary>The local player: Authenticate signs in while SignInSucceeds is true (the default); the answer comes on the next frame.</summary>
 	public class LocalPlayer : ILocalUser
 	{
 		public bool SignInSucceeds = true;
@@ -105,8 +108,7 @@ namespace GooglePlayGames
 		{
 			m_Authenticated = SignInSucceeds;
 			Debug.Log("PlayGames: sign-in " + (m_Authenticated ? "succeeded" : "failed"));
-			if (callback != null)
-				callback(m_Authenticated);
+			PlayGamesPlatform.Answer(callback, m_Authenticated);
 		}
 
 		public bool authenticated

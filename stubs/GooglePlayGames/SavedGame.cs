@@ -1,8 +1,7 @@
 // Stand-in for the Google Play Games plugin's saved-games client (GooglePlayGames.BasicApi.SavedGame): bytes kept in
-// memory per file name, refused while the player is signed out. Each answer comes on a later frame, as on a phone: a
-// coroutine on a hidden object waits one Engine.Step, then calls back.
+// memory per file name, refused while the player is signed out. Each answer comes on the next frame (Engine.Step), as on
+// a phone.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -78,7 +77,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 		void Answer<T>(Action<SavedGameRequestStatus, T> callback, T value)
 		{
 			bool ok = m_Player.authenticated;
-			LaterFrame.Run(() => callback(ok ? SavedGameRequestStatus.Success : SavedGameRequestStatus.AuthenticationError, ok ? value : default(T)));
+			Engine.NextFrame(() => callback(ok ? SavedGameRequestStatus.Success : SavedGameRequestStatus.AuthenticationError, ok ? value : default(T)));
 		}
 
 		class Metadata : ISavedGameMetadata
@@ -89,25 +88,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
 			}
 
 			public string Filename { get; private set; }
-		}
-	}
-
-	/// <summary>The hidden object whose coroutines deliver the answers; made again once Engine.Reset has destroyed it.</summary>
-	class LaterFrame : MonoBehaviour
-	{
-		static LaterFrame s_Runner;
-
-		public static void Run(Action answer)
-		{
-			if (s_Runner == null)
-				s_Runner = new GameObject("PlayGamesSavedGameAnswers").AddComponent<LaterFrame>();
-			s_Runner.StartCoroutine(AfterOneFrame(answer));
-		}
-
-		static IEnumerator AfterOneFrame(Action answer)
-		{
-			yield return null;
-			answer();
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Prime31 Google IAB plugin: billing answers unpaid. purchaseProduct raises
-// purchaseFailedEvent at once; purchaseSucceededEvent is raised only by a test's own call to
+// purchaseFailedEvent on the next frame; purchaseSucceededEvent is raised only by a test's own call to
 // GoogleIABManager.RaisePurchaseSucceeded. The public key and the purchase requests are kept for tests.
 using System;
 using System.Collections.Generic;
@@ -25,7 +25,7 @@ namespace Prime31
 		{
 			PurchaseRequests.Add(sku);
 			Debug.Log("GoogleIAB: purchase of " + sku + " refused: billing unavailable");
-			GoogleIABManager.RaisePurchaseFailed("billing unavailable", 3);
+			Engine.NextFrame(() => GoogleIABManager.RaisePurchaseFailed("billing unavailable", 3));
 		}
 
 		public static void consumeProduct(string sku)

@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements): a rewarded ad that is always ready and reports
-// Finished through ShowOptions.resultCallback at once. Tests can set Ready and the next result.
+// Finished through ShowOptions.resultCallback on the next frame. Tests can set Ready and the next result.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -34,7 +34,7 @@ namespace UnityEngine.Advertisements
 			NextResult = ShowResult.Finished;
 			Debug.Log("UnityAds: " + placementId + " " + result);
 			if (options != null && options.resultCallback != null)
-				options.resultCallback(result);
+				Engine.NextFrame(() => options.resultCallback(result));
 		}
 	}
 }

@@ -15,6 +15,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<Collider2D> s_Colliders = new List<Collider2D>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
+		static readonly List<Action> s_NextFrame = new List<Action>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static HashSet<long> s_Touching = new HashSet<long>();
 		static int s_NextColliderId;
@@ -48,7 +49,7 @@ namespace UnityEngine
 		}
 
 		// One frame: advances Time, runs pending Starts, trigger checks, Updates (of behaviours that existed at the frame's
-		// start), then coroutines.
+		// start), the SDK stand-ins' answers given on an earlier frame, then coroutines.
 		public static void Step(float deltaTime = 1f / 30f)
 		{
 			Time.s_FrameCount++;
@@ -70,6 +71,19 @@ namespace UnityEngine
 				if (!b.m_Destroyed && b.m_Live && b.m_Started)
 				{
 					Send(b, "Update");
+				}
+			}
+			Action[] answers = s_NextFrame.ToArray();
+			s_NextFrame.Clear();
+			foreach (Action answer in answers)
+			{
+				try
+				{
+					answer();
+				}
+				catch (Exception ex)
+				{
+					Debug.LogException(ex);
 				}
 			}
 			foreach (Coroutine co in s_Coroutines.ToArray())
@@ -111,6 +125,7 @@ namespace UnityEngine
 			s_Behaviours.Clear();
 			s_Colliders.Clear();
 			s_Coroutines.Clear();
+			s_NextFrame.Clear();
 			s_Touching.Clear();
 			s_Time = 0;
 			Time.s_Time = 0;
@@ -141,6 +156,12 @@ namespace UnityEngine
 					}
 				}
 			}
+		}
+
+		// For the SDK stand-ins: an answer that the SDK gives later runs on the next frame.
+		internal static void NextFrame(Action answer)
+		{
+			s_NextFrame.Add(answer);
 		}
 
 		internal static void RegisterObject(GameObject go)

@@ -316,7 +316,8 @@ namespace UnityEngine.SceneManagement
 {
 	public static class SceneManager
 	{
-		// Scenes are not rebuilt: the name is logged and kept in Engine.LoadedScene.
+		// Scenes are not rebuilt: the name is logged and kept in Engine.LoadedScene, where the start picks it up and
+		// builds the scene (example/Scene.cs).
 		public static void LoadScene(string sceneName)
 		{
 			Engine.LoadedScene = sceneName;

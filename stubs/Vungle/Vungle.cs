@@ -1,5 +1,6 @@
 // Stand-in for the Vungle SDK's static API: an ad is always available, and playAd raises
-// onAdStartedEvent then onAdFinishedEvent with a completed view at once. Tests can turn either off.
+// onAdStartedEvent then onAdFinishedEvent with a completed view on the next frame (init: adPlayableEvent
+// too). Tests can turn either off.
 using System;
 using UnityEngine;
 
@@ -16,8 +17,10 @@ public static class Vungle
 
 	public static void init(string androidAppId, string iosAppId, string windowsAppId)
 	{
-		if (adPlayableEvent != null)
-			adPlayableEvent(AdAvailable);
+		Engine.NextFrame(() => {
+			if (adPlayableEvent != null)
+				adPlayableEvent(AdAvailable);
+		});
 	}
 
 	public static bool isAdvertAvailable()
@@ -32,14 +35,16 @@ public static class Vungle
 			Debug.Log("Vungle: no ad available");
 			return;
 		}
-		if (onAdStartedEvent != null)
-			onAdStartedEvent();
-		AdFinishedEventArgs args = new AdFinishedEventArgs();
-		args.IsCompletedView = CompletedView;
-		args.TotalDuration = 30;
-		args.TimeWatched = CompletedView ? 30 : 5;
-		if (onAdFinishedEvent != null)
-			onAdFinishedEvent(args);
+		Engine.NextFrame(() => {
+			if (onAdStartedEvent != null)
+				onAdStartedEvent();
+			AdFinishedEventArgs args = new AdFinishedEventArgs();
+			args.IsCompletedView = CompletedView;
+			args.TotalDuration = 30;
+			args.TimeWatched = CompletedView ? 30 : 5;
+			if (onAdFinishedEvent != null)
+				onAdFinishedEvent(args);
+		});
 	}
 }
 
