@@ -8,7 +8,8 @@ using UnityEngine;
 
 static class Program
 {
-	const float FrameTime = 1f / 30f;
+	const int FramesPerSecond = 30;
+	const float FrameTime = 1f / FramesPerSecond;
 
 	static int Main(string[] args)
 	{
@@ -36,7 +37,7 @@ static class Program
 		Print("start");
 
 		int chapter = CGameInfo.Instance.CurMapIdx;
-		for (int frame = 0; frame < seconds * 30f; ++frame)
+		for (int frame = 0; frame < seconds * FramesPerSecond; ++frame)
 		{
 			Engine.Step(FrameTime);
 			// Lets the game server's answers (WWW, on another thread) arrive while the game plays.
