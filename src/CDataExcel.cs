@@ -102,7 +102,7 @@ public class CDataExcel
         if (!m_StringList.ContainsKey(key))
             return 0;
 
-        return Convert.ToSingle(m_StringList[key][value]);
+        return Convert.ToSingle(m_StringList[key][value], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public double ToDouble(string key, string value)
@@ -113,7 +113,7 @@ public class CDataExcel
         if (!m_StringList.ContainsKey(key))
             return 0;
 
-        return Convert.ToDouble(m_StringList[key][value]);
+        return Convert.ToDouble(m_StringList[key][value], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>

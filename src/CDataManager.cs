@@ -15,7 +15,7 @@ public class CDataManager
         BOSS,
     }
 
-    static public int GetMobHp(int level, eMobType type)
+    static public long GetMobHp(int level, eMobType type)
     {
         // Health scales from the level-based attack value. Example: level 14 gives AttackAmount
         // 204 times (2.0 + 1 * 0.2) = 2.2, which is 448.8 and truncates to 448. The integer
@@ -49,9 +49,9 @@ public class CDataManager
                 _result *= 100.0f;
                 break;
         }
-        // The float is truncated to int, so very high levels combined with BOSS can exceed the int
+        // The float is truncated to long, as very high levels combined with BOSS exceed the int
         // range.
-        return (int)_result;
+        return (long)_result;
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 public class DataTests : GameTest
@@ -21,5 +22,30 @@ public class DataTests : GameTest
 		Assert.Equal("Idle Hero", CResourceManager.Instance["uistring"]["titlenamelabel"]);
 		CGameInfo.Instance.m_LanguageType = CGameInfo.eLanguageType.kr;
 		Assert.Equal("방치 영웅", CResourceManager.Instance["uistring"]["titlenamelabel"]);
+	}
+
+	[Fact]
+	public void DecimalCellsReadAsDottedOnACommaDecimalDevice()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			CDataExcel sheet = new CDataExcel("anieffect");
+			sheet.m_StringList["block"]["scale"] = "1.5";
+			Assert.Equal(1.5f, sheet.ToSingle("block", "scale"));
+			Assert.Equal(1.5, sheet.ToDouble("block", "scale"));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
+	public void ABossAtLevel3000HasHealthPastTheIntRange()
+	{
+		// AttackAmount(3000, 45) = 930045, times 2.0 + 214 * 0.2 = 44.8, times 100 for a boss.
+		Assert.InRange(CDataManager.GetMobHp(3000, CDataManager.eMobType.BOSS), 4166000000L, 4167000000L);
 	}
 }
