@@ -54,7 +54,7 @@ public class CEquipPageBase : MonoBehaviour {
 				{
 					continue;
 				}
-				else if (src[i].m_Grade >= sortData[j].m_Grade)
+				else if (src[i].m_Grade > sortData[j].m_Grade)
 				{
 					bisadded = true;
 					sortData.Insert(j, src[i]);
@@ -68,7 +68,7 @@ public class CEquipPageBase : MonoBehaviour {
 						sortData.Insert(j, src[i]);
 						break;
 					}
-					else if (src[i].m_Level > sortData[j].m_Level && src[i].m_UpgradeCnt >= sortData[j].m_UpgradeCnt)
+					else if (src[i].m_Level == sortData[j].m_Level && src[i].m_UpgradeCnt >= sortData[j].m_UpgradeCnt)
 					{
 						bisadded = true;
 						sortData.Insert(j, src[i]);

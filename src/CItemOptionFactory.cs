@@ -145,10 +145,6 @@ public class CItemOptionFactory
             }
         case CItemSubOptionBase.eItemOption.DEFENCERATE:
 			{
-                // The saved value is thrown away here and a new one from 31 to 39 is rolled, so
-                // this type does not round-trip.
-                Value = UnityEngine.Random.Range(31, 40);
-
                 return new CDefenceRage(Value);
 			}
 

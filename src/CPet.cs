@@ -93,15 +93,15 @@ public class CPet : CObjectBase
             {
                 // EPIC uses the "petrare" effect and UNIQUE uses "petepic"; other grades get no
                 // particle.
-                CHeroParticle particle = CEffectManager.Instance.CreateParticleEffectAndReturn(vPos, "petrare");
-                particle.transform.SetParent(transform);
-                particle.PlayAtZero();
+                m_Particle = CEffectManager.Instance.CreateParticleEffectAndReturn(vPos, "petrare");
+                m_Particle.transform.SetParent(transform);
+                m_Particle.PlayAtZero();
             }
             else if (grade == CGameInfo.eGrade.UNIQUE)
             {
-                CHeroParticle particle = CEffectManager.Instance.CreateParticleEffectAndReturn(vPos, "petepic");
-                particle.transform.SetParent(transform);
-                particle.PlayAtZero();
+                m_Particle = CEffectManager.Instance.CreateParticleEffectAndReturn(vPos, "petepic");
+                m_Particle.transform.SetParent(transform);
+                m_Particle.PlayAtZero();
             }
         }
 

@@ -243,6 +243,13 @@ public class CPetTheme : CPetOptionBase
         return string.Format(CResourceManager.Instance["uistring"][m_Type.ToString()], ((CGameInfo.eThemeType)m_Value).ToString());
     }
 
+    public override int GetAgility(int level)
+    {
+        if (CGameInfo.Instance.CurTheme != m_Value || CMapBuilder.Instance.bIsBossMap)
+            return 0;
+        return level * 2;
+    }
+
     public override int GetDamage(int level)
     {
         // Level 3 on a matching non-boss map gives 30; on any other map it gives 0.

@@ -81,6 +81,7 @@ public class CRingItem : MonoBehaviour {
 
 		m_Icon.overrideSprite = Resources.Load<Sprite>(CDataManager.GetGearCostumeName(m_Data));
 		m_EquipBntAnchor.SetActive(!m_Data.m_bIsEquiped);
+		m_HideBtn.gameObject.SetActive(m_Data.m_bIsEquiped);
 		m_SelectedObj.SetActive(m_Data.m_bIsEquiped);
 		m_LockBtn.isOn = m_Data.m_bIsLocked;
 		m_BreakBtn.interactable = !m_Data.m_bIsLocked;

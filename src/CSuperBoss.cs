@@ -25,8 +25,8 @@ public class CSuperBoss : CEnemyBase
         m_Info = info;
 
         MaxHP = maxhp;
-        CBossHpbar.Instance.SetHp(HP, MaxHP);
         HP = curhp;
+        CBossHpbar.Instance.SetHp(HP, MaxHP);
     }
 
     /// <summary>
@@ -109,7 +109,7 @@ public class CSuperBoss : CEnemyBase
                 }
                 rewardgrade += 1;
                 int per = UnityEngine.Random.Range(0, 10000);
-                for (int i = 4; i <= rewardgrade; --i)
+                for (int i = 4; i >= rewardgrade; --i)
                 {
                     if (per <= percentGrade[i])
                     {
@@ -132,7 +132,7 @@ public class CSuperBoss : CEnemyBase
                 }
                 rewardgrade += 1;
                 int per = UnityEngine.Random.Range(0, 10000);
-                for (int i = 4; i <= rewardgrade; --i)
+                for (int i = 4; i >= rewardgrade; --i)
                 {
                     if (per <= percentGrade[i])
                     {
@@ -153,7 +153,7 @@ public class CSuperBoss : CEnemyBase
                 }
                 rewardgrade += 1;
                 int per = UnityEngine.Random.Range(0, 10000);
-                for (int i = 4; i <= rewardgrade; --i)
+                for (int i = 4; i >= rewardgrade; --i)
                 {
                     if (per <= percentGrade[i])
                     {
@@ -174,7 +174,7 @@ public class CSuperBoss : CEnemyBase
                 }
                 rewardgrade += 1;
                 int per = UnityEngine.Random.Range(0, 10000);
-                for (int i = 4; i <= rewardgrade; --i)
+                for (int i = 4; i >= rewardgrade; --i)
                 {
                     if (per <= percentGrade[i])
                     {
@@ -195,7 +195,7 @@ public class CSuperBoss : CEnemyBase
                 }
                 rewardgrade += 1;
                 int per = UnityEngine.Random.Range(0, 10000);
-                for (int i = 4; i <= rewardgrade; --i)
+                for (int i = 4; i >= rewardgrade; --i)
                 {
                     if (per <= percentGrade[i])
                     {

@@ -124,6 +124,36 @@ public class BossJourneyTests : GameTest
 	}
 
 	/// <summary>
+	/// Boss 5 (rewardtype 3 = a pet, rewardgrade 0 = at least RARE) rolls the pet's grade against
+	/// the grade chances: with the UNIQUE chance made certain, every pet it gives is UNIQUE.
+	/// </summary>
+	[Fact]
+	public void ABossPetRewardRollsTheGradeChances()
+	{
+		StartServer();
+		Scene.Boot();
+		CGameInfo.Instance.MaxOpendMapIdx = 60;
+		CBossJournyManager.Instance.CheckOpenBossJourney();
+		Assert.True(FramesUntil(() => CWebCallManager.Instance.bIsConnected));
+		int chance = CConstValues.UniqueChance;
+		CConstValues.UniqueChance = 10000;
+		try
+		{
+			for (int i = 0; i < 4; ++i)
+			{
+				CGameInfo.Instance.m_BossJourneyList[5].m_Time = 0;
+				Kill(5);
+			}
+		}
+		finally
+		{
+			CConstValues.UniqueChance = chance;
+		}
+		Assert.Equal(4, CGameInfo.Instance.m_PetList.Count);
+		Assert.All(CGameInfo.Instance.m_PetList, pet => Assert.Equal(CGameInfo.eGrade.UNIQUE, pet.m_Grade));
+	}
+
+	/// <summary>
 	/// Upgrades are offered while a cooldown runs. Boss 0 costs 10 gems (upgradetype 0): level 1
 	/// cuts its 4 h cooldown by 3 % to 3 h 52 min 48 s, and 5 gems left lock the button. Boss 1
 	/// costs 15 runes (upgradetype 1): from level 19 it reaches the cap 20 and the button goes.

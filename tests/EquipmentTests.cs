@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -178,6 +179,20 @@ public class EquipmentTests : GameTest
 		row.OnBreakBtnClick();
 		Assert.DoesNotContain(spare, CGameInfo.Instance.m_GearList[(int)CGearInfo.eGearType.WEAPON]);
 		Assert.Equal(1, Stones);
+	}
+
+	/// <summary>A RARE armour's DEFENCERATE sub-option of 15 is read back from the save as 15.</summary>
+	[Fact]
+	public void ADefenceRateSubOptionKeepsItsValueInTheSave()
+	{
+		CGearInfo armour = Gear(CGearInfo.eGearType.ARMOR, 1, CGameInfo.eGrade.RARE);
+		armour.m_SubOptions.Add(new CDefenceRage(15));
+		Open(0, armour);
+
+		CGameInfo.Instance.Save();
+
+		CGearInfo saved = Saved().m_GearList[(int)CGearInfo.eGearType.ARMOR].Single(g => g.m_Grade == CGameInfo.eGrade.RARE);
+		Assert.Equal(15, saved.m_SubOptions[0].m_Value);
 	}
 
 	/// <summary>

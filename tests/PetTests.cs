@@ -108,6 +108,39 @@ public class PetTests : GameTest
 		Assert.False(ItemOf(page, pet).m_UpgradBtn.gameObject.activeSelf);
 	}
 
+	/// <summary>A theme option gives 2 agility per upgrade on its own theme's map, like the agility option.</summary>
+	[Fact]
+	public void AThemeOptionRaisesAgilityOnItsThemesMap()
+	{
+		Scene.Boot();
+		CPetInfo pet = Pet(CGameInfo.eGrade.EPIC, 3);
+		pet.m_Options.Add(new CPetTheme(Info.CurTheme));
+		CPetPage page = PetPage(pet);
+		double agility = Info.GetStat(CGameInfo.eStatType.AGILITY);
+
+		ItemOf(page, pet).OnEquipBtnClick();
+
+		Assert.Equal(agility + 6, Info.GetStat(CGameInfo.eStatType.AGILITY));
+	}
+
+	/// <summary>Swapping an EPIC pet for a RARE one of the same kind takes the EPIC effect off the pet.</summary>
+	[Fact]
+	public void SwappingAnEpicPetForARareOneTakesItsEffectOff()
+	{
+		Scene.Boot();
+		CPetInfo epic = Pet(CGameInfo.eGrade.EPIC, 1);
+		CPetInfo rare = Pet(CGameInfo.eGrade.RARE, 1);
+		CPetPage page = PetPage(epic, rare);
+		ItemOf(page, epic).OnEquipBtnClick();
+		CPet shown = GameObject.Find("PartyManager").GetComponentsInChildren<CPet>().Single();
+		Assert.Single(shown.GetComponentsInChildren<CHeroParticle>());
+
+		ItemOf(page, rare).OnEquipBtnClick();
+
+		Assert.Empty(shown.GetComponentsInChildren<CHeroParticle>());
+		Assert.Equal(0, Engine.ErrorCount);
+	}
+
 	[Fact]
 	public void OnlyAUniquePetAtFiveEvolvesForFiftyGemsAndItsSubOptionIsSaved()
 	{

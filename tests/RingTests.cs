@@ -73,6 +73,19 @@ public class RingTests : GameTest
 		Assert.Equal(0, Engine.ErrorCount);
 	}
 
+	/// <summary>Equipping the only ring shows its costume (hide) button on its row.</summary>
+	[Fact]
+	public void EquippingARingShowsItsHideButton()
+	{
+		CRingInfo ring = new CRingInfo(0);
+		Open(ring);
+		Assert.False(Row(ring).m_HideBtn.gameObject.activeSelf);
+
+		Row(ring).OnEquipBtnClick();
+
+		Assert.True(Row(ring).m_HideBtn.gameObject.activeSelf);
+	}
+
 	/// <summary>
 	/// Every ring breaks for a flat 10 stones. A locked ring's break is refused; a NORMAL ring (idx
 	/// 0-5) breaks at once; a RARE ring (idx 6-9) asks first (normal popup, OK / cancel) and breaks on OK.
