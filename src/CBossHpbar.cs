@@ -58,8 +58,8 @@ public class CBossHpbar : MonoBehaviour
     }
 
     /// <summary>
-    /// m_bIsShow changes only in the tween end callbacks, so a second call made during the
-    /// animation toggles it again.
+    /// m_bIsShow is set as the animation starts, so a second call made during the animation does
+    /// not toggle it again.
     /// </summary>
     public void Show()
     {
@@ -67,6 +67,7 @@ public class CBossHpbar : MonoBehaviour
             return;
 
         m_Tween.OpenCloseObjectAnimation();
+        m_bIsShow = true;
     }
 
     public void Hide()
@@ -74,6 +75,7 @@ public class CBossHpbar : MonoBehaviour
         if (!m_bIsShow)
             return;
         m_Tween.OpenCloseObjectAnimation();
+        m_bIsShow = false;
     }
 
     /// <summary>

@@ -157,6 +157,7 @@ public class CCouponPopup : CPopupBase
 		else
 		{
 			CFireBaseManager.Instance.SendLog("coupon_error", CGoogleManager.Instance.GetID(), m_Text.ToUpper());
+			CLoadingPopup.Instance.Hide();
 			Hide();
         }
 	}

@@ -147,11 +147,11 @@ public class CGiftItem : MonoBehaviour
                     , CResourceManager.Instance["uistring"]["calllabel"], 1, 0, 0);
                 break;
         }
+        // The cooldown start is stamped before Invalidate, so the button locks at once and a
+        // second tap before the next tick is dropped.
+        CGameInfo.Instance.m_NewSkillCoolTime[(int)m_Type] = CWebCallManager.Instance.GetTickCount();
         Invalidate();
         CFireBaseManager.Instance.SendLog("gift", CGoogleManager.Instance.GetID(), m_Type.ToString());
-        // The cooldown start is stamped after Invalidate. That Invalidate call therefore still
-        // sees the old value, and the button only locks on the next tick.
-        CGameInfo.Instance.m_NewSkillCoolTime[(int)m_Type] = CWebCallManager.Instance.GetTickCount();
         CNewSkillManager.Instance.Invalidate();
 
         // The rating prompt appears only on daily claims, only after map index 20 is passed, and

@@ -42,7 +42,7 @@ public class CNewSkillManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		for (int i = 0; i < m_TimeTexts.Length; i++)
+		for (int i = 0; i < CGameInfo.Instance.m_bIsNewSkillUsing.Length; i++)
 		{
 			// Time only runs down while a skill is switched on.
 			if (CGameInfo.Instance.m_bIsNewSkillUsing[i])

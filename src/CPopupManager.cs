@@ -177,15 +177,17 @@ public class CPopupManager : MonoBehaviour
     }
     public void ShowBox(CGearInfo.eGearType type)
     {
-        // Index 2 is BOXPOPUP. These shows do not remove an earlier entry first, so repeat calls
-        // can list the same popup more than once.
+        // Index 2 is BOXPOPUP. These shows remove an earlier entry first, so repeat calls list
+        // the popup once.
         m_Items[2].ShowBox(type);
+        m_ShowPopup.Remove(m_Items[(int)eType.BOXPOPUP]);
         m_ShowPopup.Add(m_Items[(int)eType.BOXPOPUP]);
         m_Controller.enabled = true;
     }
     public void ShowBox(CGearInfo gear)
     {
         m_Items[2].ShowBox(gear);
+        m_ShowPopup.Remove(m_Items[(int)eType.BOXPOPUP]);
         m_ShowPopup.Add(m_Items[(int)eType.BOXPOPUP]);
         m_Controller.enabled = true;
     }
@@ -193,6 +195,7 @@ public class CPopupManager : MonoBehaviour
     {
         m_Items[(int)eType.FREESHOP].Show(data);
 
+        m_ShowPopup.Remove(m_Items[(int)eType.FREESHOP]);
         m_ShowPopup.Add(m_Items[(int)eType.FREESHOP]);
         m_Controller.enabled = true;
 

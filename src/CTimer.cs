@@ -117,8 +117,8 @@ public class CTimer
             return;
 
         //시작 시간
-        m_StartTime += (Time.time - m_PauseTime - m_PauseDelay);
-        m_StaticStartTime = Time.time - m_PauseTime;
+        m_StartTime += (Time.time - m_PauseTime);
+        m_StaticStartTime += Time.time - m_PauseTime;
 
         //시간 초기화
         m_PauseTime = 0;

@@ -136,7 +136,7 @@ public class CTimerEX
         long SetupTicks = CUtile.GetTicks(m_Hour, m_Min, m_Sec);
 
         //타이머 종료조건
-        if (elaspedTicks >= SetupTicks)
+        if (elaspedTicks >= SetupTicks || elaspedTicks < 0)
         {
             m_bIsPlaying = false;
             Visible(true);

@@ -144,7 +144,7 @@ public static class CUtile
     public static TimeSpan TimeByTick(this ulong miliGoal, ulong miliCur)
     {
         // Casting to long before subtracting lets a past goal give a negative value, which returns
-        // a zero span instead of wrapping. The difference is used as 100 ns ticks.
+        // a zero span instead of wrapping. The difference is in milliseconds.
         long lock_time = (long)miliGoal - (long)miliCur;
         
         if (lock_time < 0)
@@ -152,7 +152,7 @@ public static class CUtile
             return new TimeSpan();
         }
 
-        return new TimeSpan(lock_time);
+        return TimeSpan.FromMilliseconds(lock_time);
     }
 
     public static TimeSpan TimeByTicks(this ulong ticksGoal, ulong ticksCur)
@@ -220,8 +220,8 @@ public static class CUtile
 
     public static TimeSpan GetTimeSpanTick(long milisec)
     {
-        // The argument is used as 100 ns ticks: 10,000 gives one millisecond.
-        return new TimeSpan(milisec);
+        // The argument is in milliseconds: 1,000 gives one second.
+        return TimeSpan.FromMilliseconds(milisec);
     }
     
     public static string GetCommaNumber<T>(T number)

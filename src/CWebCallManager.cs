@@ -108,7 +108,9 @@ public class CWebCallManager : MonoBehaviour {
             return 0;
         }
         
-        long mOffset = CUtile.GetTickCount() - m_MyTime;
+        // Taken as an unsigned 32-bit count, so the local int tick counter wrapping negative
+        // (about 24.9 days of uptime) still gives the elapsed milliseconds.
+        long mOffset = (uint)(CUtile.GetTickCount() - m_MyTime);
         return m_ServerTime + mOffset;
     }
 }

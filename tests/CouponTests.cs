@@ -94,4 +94,14 @@ public class CouponTests : GameTest
 		Assert.Equal(CResourceManager.Instance["uistring"]["couponerror0"], Shown());
 		Assert.Equal(500, Goods(CGameInfo.eGoodsType.GEM));
 	}
+
+	/// <summary>Without network the coupon popup closes with its loading popup and nothing changes.</summary>
+	[Fact]
+	public void WithoutNetworkTheCouponClosesWithItsLoadingPopup()
+	{
+		string before = State();
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		Redeem("GEMS100");
+		Assert.Equal(before, State());
+	}
 }

@@ -44,6 +44,20 @@ public class GiftTests : GameTest
 		Assert.Equal(2400f, CGameInfo.Instance[CGameInfo.eNewSkill.ATTACK]);
 	}
 
+	/// <summary>A second tap on a claimed gift before the page's next tick gives nothing more.</summary>
+	[Fact]
+	public void ASecondTapBeforeTheNextTickGivesNothing()
+	{
+		StartServer();
+		Scene.Boot();
+		Assert.True(FramesUntil(() => CWebCallManager.Instance.bIsConnected));
+		CGiftItem gift = OpenGiftPage()[(int)CGiftItem.etype.ATTACK];
+		gift.OnGetBtnClick();
+		gift.OnGetBtnClick();
+		Assert.Equal(1200f, CGameInfo.Instance[CGameInfo.eNewSkill.ATTACK]);
+		Assert.False(gift.m_GetBtn.interactable);
+	}
+
 	/// <summary>
 	/// The daily gift pays 100 gems, then 50 runes, then 100 enhance stones, then gems again, one
 	/// claim per 8 hours (1 hour is not enough).
@@ -153,6 +167,29 @@ public class GiftTests : GameTest
 		Assert.False(toggle.interactable);
 		Assert.Equal(0, gi.GetStat(CGameInfo.eStatType.ATTACKRATE));
 		Assert.Equal(attack, gi.GetStat(CGameInfo.eStatType.ATTACK), 6);
+	}
+
+	/// <summary>CUtile.TimeByTick takes milliseconds: a goal 90,000 ms ahead is a span of 90 s.</summary>
+	[Fact]
+	public void TimeByTickCountsMilliseconds()
+	{
+		Assert.Equal(90.0, CUtile.TimeByTick(100000UL, 10000UL).TotalSeconds);
+	}
+
+	/// <summary>A 1 s CTimer paused for 3 s counts none of the pause: one tick in the 1.5 s after it resumes.</summary>
+	[Fact]
+	public void ATimerPausedForADelayCountsNoneOfThePause()
+	{
+		CTimer timer = new CTimer(1f);
+		timer.Pause(3f);
+		int ticks = 0;
+		for (int i = 0; i < 135; ++i)
+		{
+			Engine.Step();
+			if (timer.checkTimer())
+				ticks++;
+		}
+		Assert.Equal(1, ticks);
 	}
 
 	// ---------------------------------------------------------------- helpers

@@ -240,4 +240,22 @@ public class ShopTests : GameTest
 		Assert.Equal(weapons + 1, CGameInfo.Instance.m_GearList[(int)CGearInfo.eGearType.WEAPON].Count);
 		Assert.Equal(0, Engine.ErrorCount);
 	}
+
+	/// <summary>Two boxes bought in a row, then one OK: the box popup is closed and game input is free again.</summary>
+	[Fact]
+	public void OneOkClosesTheBoxPopupShownTwice()
+	{
+		StartServer();
+		Scene.Boot();
+		CGameInfo.Instance[CGameInfo.eGoodsType.GEM] = 1000;
+		CMainTap.Instance.OnSkillChecked(ShopTab);
+		GameObject.Find("shoptap").GetComponent<CShopPage>().OnChanged(GemPage);
+		CGemItem weaponBox = GameObject.Find("gem_WEAPON").GetComponent<CGemItem>();
+		weaponBox.OnClick();
+		weaponBox.OnClick();
+
+		((CBoxPopup)CPopupManager.Instance.m_Items[(int)CPopupManager.eType.BOXPOPUP]).OnOkBtnClick();
+		Assert.False(CPopupManager.Instance.m_Items[(int)CPopupManager.eType.BOXPOPUP].gameObject.activeSelf);
+		Assert.False(CPopupManager.Instance.m_Controller.enabled);
+	}
 }
