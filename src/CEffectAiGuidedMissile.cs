@@ -20,9 +20,14 @@ public class CEffectAiGuidedMissile : CEffectAiBase {
 
         m_ParentObj.transform.Translate(Vector2.up * MoveSpeed * Time.deltaTime);
 
+		// A target that has died or been destroyed is dropped, so the missile flies on straight
+		// instead of homing on the parked or reused object.
+		if (m_Target != null && m_Target.Action == CObjectBase.eAction.DIE)
+			m_Target = null;
+
 		// Steers only once Tracking seconds have passed since the last reset, and a reset needs an
 		// exact rotation match.
-		if (Time.time - time >= Tracking ) {
+		if (m_Target != null && Time.time - time >= Tracking ) {
 			Vector2 vector2Target = m_Target.transform.position - m_ParentObj.transform.position;
 			// Minus 90 because the missile flies along local up, not local right.
 			float angle = Mathf.Atan2 (vector2Target.y, vector2Target.x) * Mathf.Rad2Deg - 90;

@@ -248,6 +248,8 @@ public class CEnemyBase : CObjectBase
     }
 
     public void DieAtGameEnd() {
+        m_DiePos.x = m_CurPos.x;
+        m_DiePos.y = m_CurPos.y + 70;
         Action = eAction.DIE;
         m_Anim.Stop();
 

@@ -50,7 +50,7 @@ public class CEnemyManager : MonoBehaviour
     public CEnemyBase CreateEnemy()
     {
         // NewGame must have been called first; otherwise m_EnemyList is null and this throws.
-        if (m_CurMakedMobNumber >= m_EnemyList.Count - 1) return null;
+        if (m_CurMakedMobNumber >= m_EnemyList.Count) return null;
         return m_EnemyList[m_CurMakedMobNumber++];
     }
 

@@ -86,7 +86,7 @@ public class CHeroCalSuper : CHeroCal
             // zero.
             aHpUp = (int)(percentage * Time.deltaTime);
 
-            // Only checks below max before adding, so HP can end above MaxHP.
+            // Only checks below max before adding; the HP setter caps the result at MaxHP.
             if (m_Parent.MaxHP > m_Parent.HP)
                 m_Parent.HP += aHpUp;
         }
@@ -518,9 +518,9 @@ public class CHero : CObjectBase {
         {
             CGameInfo.Instance.CurMapIdx++;
             // After advancing, a skip chance may jump further, but only while still behind the
-            // highest map reached.
+            // highest map reached, and not past it.
             if (CGameInfo.Instance.MaxOpendMapIdx > CGameInfo.Instance.CurMapIdx && Random.Range(0, 100) < CGameInfo.Instance.GetStat(CGameInfo.eStatType.CHAPTERSKIPRATE))
-                CGameInfo.Instance.CurMapIdx += (int)CGameInfo.Instance.GetStat(CGameInfo.eStatType.CHAPTERSKIP);
+                CGameInfo.Instance.CurMapIdx = System.Math.Min(CGameInfo.Instance.CurMapIdx + (int)CGameInfo.Instance.GetStat(CGameInfo.eStatType.CHAPTERSKIP), CGameInfo.Instance.MaxOpendMapIdx);
 
             if (CGameInfo.Instance.OpenedMapIdx < CGameInfo.Instance.CurMapIdx)
                 CGameInfo.Instance.OpenedMapIdx = CGameInfo.Instance.CurMapIdx;
@@ -589,7 +589,7 @@ public class CHero : CObjectBase {
         {
             Vector2 itemPos = vPos;
             itemPos.y += 100;
-            CEffectManager.Instance.CreateMyDamageNumber(vPos, damage, -200);
+            CEffectManager.Instance.CreateMyDamageNumber(itemPos, damage, -200);
             HP -= damage;
 
             // With revival stats, death is cancelled by restoring full HP when the shared cooldown
@@ -810,7 +810,7 @@ public class CHero : CObjectBase {
                              _reflectValue *= 0.1f;
                         }
 
-                        if (_reflectValue <= 0)
+                        if (_reflectValue < 1)
                             _reflectValue = 1;
 
                         CEffectManager.Instance.CreateDamageNumber(itemPos, (long)_reflectValue, 
@@ -877,7 +877,9 @@ public class CHero : CObjectBase {
 
         m_CalList[0].Start();
 
-        // Trail coroutine keeps restarting itself every 0.1 seconds while super lasts.
+        // Trail coroutine keeps restarting itself every 0.1 seconds while super lasts; a chain
+        // left from an earlier potion is stopped first, so only one runs.
+        StopCoroutine("SuperRunEndCallback");
         StartCoroutine("SuperRunEndCallback");
 
         CPartyManager.Instance.SetAnimSpeed();

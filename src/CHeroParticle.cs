@@ -145,6 +145,7 @@ public class CHeroParticle : MonoBehaviour
         this.transform.localPosition = m_CurPos;
         if (m_ParticleSystem.main.loop == false)
         {
+            StopCoroutine("EndCallback");
             StartCoroutine("EndCallback");
         }
     }
@@ -156,6 +157,7 @@ public class CHeroParticle : MonoBehaviour
         this.transform.localPosition = m_CurPos;
         if (m_ParticleSystem.main.loop == false)
         {
+            StopCoroutine("EndCallback");
             StartCoroutine("EndCallback");
         }
     }
@@ -177,7 +179,9 @@ public class CHeroParticle : MonoBehaviour
             m_ParticleSystem = GetComponent<ParticleSystem>();
         }
         m_ParticleSystem.Play(true);
-        // Starts even for looping systems, which then stop after one main.duration.
+        // Starts even for looping systems, which then stop after one main.duration; an earlier
+        // play's wait is dropped, so only the last play ends the effect.
+        StopCoroutine("EndCallback");
         StartCoroutine("EndCallback");
     }
 

@@ -159,9 +159,9 @@ public class CMapDataManager : MonoBehaviour {
 			int characterPartCount = CResourceManager.Instance ["mobfileinfo"].ToInt (theme.ToString (), string.Format ("partcnt{0:D}", i));
 			int[] partOwnCostum = new int[characterPartCount];
 			for (int j = 0; j < characterPartCount; ++j) {
-				// The upper bound of the int Range is exclusive, so the last costume index,
-				// costumCount - 1, is never chosen.
-				partOwnCostum [j] = UnityEngine.Random.Range (0, (costumCount - 1));
+				// The upper bound of the int Range is exclusive, so this picks from 0 to
+				// costumCount - 1.
+				partOwnCostum [j] = UnityEngine.Random.Range (0, costumCount);
 			}
 			OwnCostumInfo.Add (partOwnCostum);
 		}
@@ -573,8 +573,10 @@ public class CMapDataManager : MonoBehaviour {
 			return;
 		}
 		m_OpenEnemyList.Remove (enemy);
-		if (m_OpenEnemyList.Count == 0)
+		if (m_OpenEnemyList.Count == 0) {
 			CPartyManager.Instance.SendMessage ("gameclear");
+			return;
+		}
 
 		CreateMob ();
 

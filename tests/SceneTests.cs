@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -65,5 +66,51 @@ public class SceneTests : GameTest
 		// The next chapter begins (NewGame): the party enters again.
 		Assert.True(Scene.RunUntil(() => leader.m_Status == CHero.eStatus.ENTRANDE, 300));
 		Assert.Equal(0, Engine.ErrorCount);
+	}
+
+	/// <summary>CEnemyManager hands out every enemy of its list, the last one included, then null.</summary>
+	[Fact]
+	public void TheEnemyManagerSpawnsEveryEnemyOfItsList()
+	{
+		CEnemyManager manager = new GameObject("EnemyManager").AddComponent<CEnemyManager>();
+		CEnemyBase mob = new GameObject("mob").AddComponent<CEnemyBase>();
+		manager.NewGame(new List<CEnemyBase> { mob });
+		Assert.Same(mob, manager.CreateEnemy());
+		Assert.Null(manager.CreateEnemy());
+	}
+
+	/// <summary>A guided missile whose target is killed by another hit flies on straight, not after the parked enemy.</summary>
+	[Fact]
+	public void AGuidedMissileFliesOnStraightOnceItsTargetDies()
+	{
+		Scene.Boot();
+		CEnemyBase enemy = Array.Find(CMapDataManager.Instance.GetComponentsInChildren<CEnemyBase>(), e => e.xPos > 0);
+		CObjectBase missile = new GameObject("missile").AddComponent<CObjectBase>();
+		CEffectAiGuidedMissile ai = new CEffectAiGuidedMissile(missile, enemy);
+		enemy.Die(0);
+		for (int i = 0; i < 30; ++i)
+		{
+			Engine.Step();
+			ai.Tick();
+		}
+		Assert.True(missile.transform.position.x > 300, "the missile turned back after the dead enemy");
+	}
+
+	/// <summary>A particle played again before its first play ends stays until the last play's end, and calls back once.</summary>
+	[Fact]
+	public void AParticlePlayedAgainEndsOnlyAfterItsLastPlay()
+	{
+		Scene.Party();
+		CHeroParticle particle = CEffectManager.Instance.CreateParticleEffectAndReturn(Vector2.zero, "Dead");
+		int ends = 0;
+		particle.Play(() => ends++);
+		particle.Create(new Vector2(100, 0));
+		Scene.RunUntil(() => false, 90);
+		particle.Create(new Vector2(200, 0));
+		Scene.RunUntil(() => false, 90);
+		Assert.Equal(200f, particle.transform.localPosition.x);
+		Assert.True(Scene.RunUntil(() => ends > 0, 90));
+		Scene.RunUntil(() => false, 30);
+		Assert.Equal(1, ends);
 	}
 }

@@ -315,11 +315,12 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
+		// Ends the owner's coroutines; with a name, only those started by that method name.
+		internal static void StopCoroutines(MonoBehaviour owner, string name = null)
 		{
 			foreach (Coroutine co in s_Coroutines)
 			{
-				if (co.m_Owner == owner)
+				if (co.m_Owner == owner && (name == null || co.m_Name == name))
 				{
 					co.m_Done = true;
 				}

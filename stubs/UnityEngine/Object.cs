@@ -390,7 +390,17 @@ namespace UnityEngine
 				Debug.LogError("StartCoroutine: " + methodName + " is not a method returning IEnumerator");
 				return null;
 			}
-			return Engine.StartCoroutine(this, routine);
+			Coroutine co = Engine.StartCoroutine(this, routine);
+			if (co != null)
+			{
+				co.m_Name = methodName;
+			}
+			return co;
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			Engine.StopCoroutines(this, methodName);
 		}
 	}
 
@@ -590,6 +600,7 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
+		internal string m_Name;
 		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal object m_Wait;
 		internal float m_WaitUntil;
