@@ -428,8 +428,8 @@ public class CAniClipData
                         m_GOFCIAD.m_SpriteRenderer = m_GOFCIAD.m_GameObject.AddComponent<SpriteRenderer>();
                         m_GOFCIAD.m_FxManager = m_GOFCIAD.m_GameObject.AddComponent<CFxManager>();
 
-						if( previousIdx >= 0)
-							m_GOFCIAD.m_FxManager.SetFx(m_Root.m_FxTypeList[previousIdx]);
+						if( idx.x >= 0)
+							m_GOFCIAD.m_FxManager.SetFx(m_Root.m_FxTypeList[idx.x]);
                     }
 
                     if ( m_Root.m_bIsAniObject == false ) {
@@ -440,8 +440,9 @@ public class CAniClipData
 
                 if( m_GOFCIAD.SpriteEnabled == false )   {
                     m_GOFCIAD.SpriteEnabled = true;
-                    if( previousIdx >= 0 )
-						m_GOFCIAD.m_FxManager.SetFx(m_Root.m_FxTypeList[previousIdx]);
+                    if( m_GOFCIAD.m_FxManager == null )
+                        m_GOFCIAD.m_FxManager = m_GOFCIAD.m_GameObject.AddComponent<CFxManager>();
+					m_GOFCIAD.m_FxManager.SetFx(m_Root.m_FxTypeList[idx.x]);
 
                     if ( m_Root.m_bIsAniObject == false ) {
                         m_GOFCIAD.m_SOrder = m_KeyFrameData.GetSortingOrder( frame ) % 100 + m_Root.m_SortingOrder * 100;
@@ -449,8 +450,8 @@ public class CAniClipData
                     }
                 }
 
-                SetImage( m_Root.GetImageName(  idx.x, idx.y ) );
                 m_GOFCIAD.m_ImageIdx = idx;
+                SetImage( m_Root.GetImageName(  idx.x, idx.y ) );
             }
             else if(m_GOFCIAD.SpriteEnabled == false)    {
                 m_GOFCIAD.SpriteEnabled = true;
@@ -463,7 +464,7 @@ public class CAniClipData
                 }
             }
 
-        	if( previousIdx >= 0 )
+        	if( idx.x >= 0 )
 			{
                 Color tcol = m_Root.m_CostumesColor[m_GOFCIAD.m_ImageIdx.x];
                 m_GOFCIAD.m_ColorForCal.r = tcol.r;
@@ -770,7 +771,7 @@ public class CAniClipData
     //잔상 알파 설정
     public void SetAlpha( float alpha )   {
 
-        if( m_GOFCIAD.m_SpriteRenderer != null )	{
+        if( m_GOFCIAD.m_SpriteRenderer != null && m_GOFCIAD.m_ImageIdx.x >= 0 )	{
 
             alpha = alpha *  m_GOFCIAD.m_Color.a;
 

@@ -470,9 +470,9 @@ public class CAniClipManager : MonoBehaviour
 				if(!bIsFindedClipIdx)
 					clipEndIdx += size;
 			}
-			// When a name is given, only that one clip is read, because the loop runs from
-			// clipStartIdx to clipStartIdx + 1.
-			if (m_LoadClipName.Length != 0)
+			// When the given name is found, only that one clip is read, because the loop runs from
+			// clipStartIdx to clipStartIdx + 1; otherwise every clip is read.
+			if (bIsFindedClipIdx)
 			{
 				file.File.ReadBytes(clipEndIdx);
 				clipCnt = clipStartIdx + 1;
@@ -591,7 +591,7 @@ public class CAniClipManager : MonoBehaviour
     {
         SetData(aniFileFullName);
         m_ResPathName = respath;
-        PreInstall(layer, sortingLayerName, sortingOrder, loadClipName, m_bIsRemoveChangeMap);
+        PreInstall(layer, sortingLayerName, sortingOrder, loadClipName, bIsRemoveChangeMap);
     }
 
     /// <summary>
@@ -633,13 +633,13 @@ public class CAniClipManager : MonoBehaviour
 		{
 			Transform[] transforms = this.gameObject.GetComponentsInChildren<Transform>(true);
 			for (int i = 0; i < transforms.Length; i++)
-				transforms[i].gameObject.layer = layer;
+				transforms[i].gameObject.layer = m_LayerIdx;
 
 			SpriteRenderer[] rens = this.gameObject.GetComponentsInChildren<SpriteRenderer>(true);
 
 			for (int i = 0; i < rens.Length; i++)
 			{
-				rens[i].sortingLayerName = this.name;
+				rens[i].sortingLayerName = m_SortingLayerName;
 				rens[i].sortingOrder = sortingOrder;
 			}
 		}
@@ -995,6 +995,7 @@ public class CAniClipManager : MonoBehaviour
         catch
         {
             Debug.Log(actionName);
+            return;
         }
 
 
@@ -1035,6 +1036,7 @@ public class CAniClipManager : MonoBehaviour
         catch
         {
             Debug.Log(base.name);
+            return;
         }
 
 

@@ -66,4 +66,32 @@ public class SceneTests : GameTest
 		Assert.True(Scene.RunUntil(() => leader.m_Status == CHero.eStatus.ENTRANDE, 300));
 		Assert.Equal(0, Engine.ErrorCount);
 	}
+
+	/// <summary>
+	/// Animation objects do as their callers ask: a sprite set preinstalled to be kept (remove-change-map
+	/// false) stays when CAniResManager.Destroy drops the others, an object with no clip puts its sprites
+	/// on the sorting layer given, and a clip name that is not loaded leaves the playing clip as it was.
+	/// </summary>
+	[Fact]
+	public void AnAnimationTakesItsCallersSettingsAndIgnoresAClipNameNotLoaded()
+	{
+		CAniClipManager kept = Scene.Add<CAniClipManager>(Scene.Root("keptAnim"));
+		kept.PreInstallEX("Mobs/Datas/mob", "Mobs/Images/kept", -1, "", 0, "", false);
+		CAniResManager.Destroy();
+		Assert.True(CAniResManager.m_Items.ContainsKey("Mobs/Images/kept"));
+
+		GameObject plain = Scene.Root("plainAnim");
+		SpriteRenderer sprite = Scene.Add<SpriteRenderer>(Scene.Child(plain, "part"));
+		CAniClipManager still = Scene.Add<CAniClipManager>(plain);
+		still.m_bIsPlayWithStart = false;
+		still.PreInstall(-1, "box", 3);
+		Assert.Equal("box", sprite.sortingLayerName);
+
+		CAniClipManager anim = Scene.Party().GetLeader().m_Anim;
+		anim.Play("idle");
+		anim.Play("attack");
+		Frames(3);
+		Assert.Equal("idle", anim.m_CurActionName);
+		Assert.Equal(0, Engine.ErrorCount);
+	}
 }
