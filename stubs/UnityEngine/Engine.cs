@@ -295,7 +295,8 @@ namespace UnityEngine
 			return m == null ? null : m.Invoke(b, null);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		// name: the method name of a coroutine started by name, for StopCoroutine(string).
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name = null)
 		{
 			if (routine == null)
 			{
@@ -309,6 +310,7 @@ namespace UnityEngine
 			}
 			Coroutine co = new Coroutine();
 			co.m_Owner = owner;
+			co.m_Name = name;
 			co.m_Stack.Push(routine);
 			s_Coroutines.Add(co);
 			Advance(co);

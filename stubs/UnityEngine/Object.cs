@@ -390,12 +390,7 @@ namespace UnityEngine
 				Debug.LogError("StartCoroutine: " + methodName + " is not a method returning IEnumerator");
 				return null;
 			}
-			Coroutine co = Engine.StartCoroutine(this, routine);
-			if (co != null)
-			{
-				co.m_Name = methodName;
-			}
-			return co;
+			return Engine.StartCoroutine(this, routine, methodName);
 		}
 
 		public void StopCoroutine(string methodName)
