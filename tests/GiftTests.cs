@@ -146,19 +146,19 @@ public class GiftTests : GameTest
 		skills.Invalidate();
 		double attack = gi.GetStat(CGameInfo.eStatType.ATTACK);
 		Assert.Equal(0, gi.GetStat(CGameInfo.eStatType.ATTACKRATE));
-		Scene.RunUntil(() => false, 10);
+		Frames(10);
 		Assert.Equal(1.5f, gi[CGameInfo.eNewSkill.ATTACK]);
 
 		Assert.True(toggle.interactable);
 		toggle.isOn = true;
 		Assert.Equal(20, gi.GetStat(CGameInfo.eStatType.ATTACKRATE));
 		Assert.Equal(attack * 1.2, gi.GetStat(CGameInfo.eStatType.ATTACK), 6);
-		Scene.RunUntil(() => false, 15);
+		Frames(15);
 		Assert.InRange(gi[CGameInfo.eNewSkill.ATTACK], 0.9f, 1.05f);
 
 		toggle.isOn = false;
 		Assert.Equal(attack, gi.GetStat(CGameInfo.eStatType.ATTACK), 6);
-		Scene.RunUntil(() => false, 10);
+		Frames(10);
 		Assert.InRange(gi[CGameInfo.eNewSkill.ATTACK], 0.9f, 1.05f);
 
 		toggle.isOn = true;

@@ -29,7 +29,7 @@ public class PickupTests : GameTest
 		CGoodsManager.Instance.CreateGems(NearTheLeader(), 2, -100, CGemObj.eGemType.ARTIFACT);
 		Assert.True(Scene.RunUntil(() => Goods(CGameInfo.eGoodsType.MONEY) == 50 && Goods(CGameInfo.eGoodsType.GEM) == 3
 			&& Goods(CGameInfo.eGoodsType.RUNE) == 2, 150), "the pickups never reached the hero");
-		Scene.RunUntil(() => false, 30);
+		Frames(30);
 		Assert.Equal(50, Goods(CGameInfo.eGoodsType.MONEY));
 		Assert.Equal(3, Goods(CGameInfo.eGoodsType.GEM));
 		Assert.Equal(2, Goods(CGameInfo.eGoodsType.RUNE));
@@ -44,10 +44,10 @@ public class PickupTests : GameTest
 		CGoodsManager.Instance.CreateCoin(NearTheLeader(), 50, 100);
 		CGoodsManager.Instance.CreateGems(NearTheLeader(), 1, 100, CGemObj.eGemType.CASH);
 		CGoodsManager.Instance.CreateGems(NearTheLeader(), 1, 100, CGemObj.eGemType.ARTIFACT);
-		Scene.RunUntil(() => false, 5);
+		Frames(5);
 		Assert.Equal(0, Goods(CGameInfo.eGoodsType.MONEY));
 		CGoodsManager.Instance.Reset();
-		Scene.RunUntil(() => false, 150);
+		Frames(150);
 		Assert.Equal(0, Goods(CGameInfo.eGoodsType.MONEY));
 		Assert.Equal(0, Goods(CGameInfo.eGoodsType.GEM));
 		Assert.Equal(0, Goods(CGameInfo.eGoodsType.RUNE));

@@ -105,12 +105,12 @@ public class SceneTests : GameTest
 		int ends = 0;
 		particle.Play(() => ends++);
 		particle.Create(new Vector2(100, 0));
-		Scene.RunUntil(() => false, 90);
+		Frames(90);
 		particle.Create(new Vector2(200, 0));
-		Scene.RunUntil(() => false, 90);
+		Frames(90);
 		Assert.Equal(200f, particle.transform.localPosition.x);
 		Assert.True(Scene.RunUntil(() => ends > 0, 90));
-		Scene.RunUntil(() => false, 30);
+		Frames(30);
 		Assert.Equal(1, ends);
 	}
 

@@ -61,7 +61,7 @@ public class SkillTests : GameTest
 		CGameInfo.Instance[CGameInfo.eGoodsType.MONEY] = 19 + 38 + 10;
 		Assert.True(row.m_ButtonObj.interactable);
 		row.OnBtnClick();
-		Scene.RunUntil(() => false, 30);
+		Frames(30);
 		Assert.Equal(2, CGameInfo.Instance[CGameInfo.eSkillType.ATTACK]);
 		Assert.Equal(10, CGameInfo.Instance[CGameInfo.eGoodsType.MONEY]);
 		Assert.False(row.m_ButtonObj.interactable);
@@ -90,7 +90,7 @@ public class SkillTests : GameTest
 		CSkillPage.Instance.InvalidateAlways();
 		Assert.True(row.m_ButtonObj.gameObject.activeSelf && row.m_ButtonObj.interactable);
 		row.OnBtnClick();
-		Scene.RunUntil(() => false, 30);
+		Frames(30);
 		Assert.Equal(50, CGameInfo.Instance[CGameInfo.eSkillType.AGILITY]);
 		Assert.Equal(1500000, CGameInfo.Instance[CGameInfo.eGoodsType.MONEY]);
 		Assert.False(row.m_ButtonObj.gameObject.activeSelf);
