@@ -19,29 +19,29 @@ public class CAccesorryPage : CEquipPageBase
     {
         List<CRingInfo> newRingList = CGameInfo.Instance.m_RingList;
 
-        List<CRingInfo> deleteList = new List<CRingInfo>();
+        List<CRingInfo> sortedList = new List<CRingInfo>();
 
 
         for (int i = 0; i < newRingList.Count; i++)
         {
             bool ret = false;
-            for (int j = 0; j < deleteList.Count; j++)
+            for (int j = 0; j < sortedList.Count; j++)
             {
-                if (deleteList[j].m_bIsEquiped)
+                if (sortedList[j].m_bIsEquiped)
                     continue;
 
-                if (newRingList[i].m_Level > deleteList[j].m_Level)
+                if (newRingList[i].m_Level > sortedList[j].m_Level)
                 {
                     ret = true;
-                    deleteList.Insert(j, newRingList[i]);
+                    sortedList.Insert(j, newRingList[i]);
                     break;
                 }
-                else if (newRingList[i].m_Level == deleteList[j].m_Level)
+                else if (newRingList[i].m_Level == sortedList[j].m_Level)
                 {
-                    if (newRingList[i].m_Grade >= deleteList[j].m_Grade)
+                    if (newRingList[i].m_Grade >= sortedList[j].m_Grade)
                     {
                         ret = true;
-                        deleteList.Insert(j, newRingList[i]);
+                        sortedList.Insert(j, newRingList[i]);
                         break;
                     }
                 }
@@ -50,7 +50,7 @@ public class CAccesorryPage : CEquipPageBase
             // A ring that beat no slot is appended at the end.
             if(!ret)
             {
-                deleteList.Add(newRingList[i]);
+                sortedList.Add(newRingList[i]);
             }
 
         }
@@ -58,9 +58,9 @@ public class CAccesorryPage : CEquipPageBase
 
 
          // Item widgets are only created, never destroyed; the extra ones are cleared and hidden.
-         if (deleteList.Count> m_RingItems.Count)
+         if (sortedList.Count> m_RingItems.Count)
         {
-            for (int i = m_RingItems.Count; i < deleteList.Count;i++)
+            for (int i = m_RingItems.Count; i < sortedList.Count;i++)
             {
                 CreateOne();
             }
@@ -68,13 +68,13 @@ public class CAccesorryPage : CEquipPageBase
 
         for(int i = 0;i < m_RingItems.Count; i++)
         {
-            if(i >= deleteList.Count)
+            if(i >= sortedList.Count)
             {
                 m_RingItems[i].Clear();
             }
             else
             {
-                m_RingItems[i].SetData(deleteList[i]);
+                m_RingItems[i].SetData(sortedList[i]);
             }
         }
 
