@@ -11,32 +11,32 @@ public class CAniClipDataCalculator : MonoBehaviour
 	
 	private void OnTriggerEnter2D(Collider2D other)
 	{
-		CAniClipDataCalculator carg = other.gameObject.GetComponent<CAniClipDataCalculator>();
+		CAniClipDataCalculator otherCalc = other.gameObject.GetComponent<CAniClipDataCalculator>();
 
-		if (carg == null)
+		if (otherCalc == null)
 			return;
 
 		// Parts of the same character share m_Root, so a character never hits itself.
-		if (m_AniClipData.m_Root == carg.m_AniClipData.m_Root)
+		if (m_AniClipData.m_Root == otherCalc.m_AniClipData.m_Root)
 			return;
                 
 		// Only an attack area touching a non-attack area reports a hit; two attack areas or two
 		// body areas do nothing.
-		if (m_AniClipData.m_bIsAttackArea && !carg.m_AniClipData.m_bIsAttackArea)
+		if (m_AniClipData.m_bIsAttackArea && !otherCalc.m_AniClipData.m_bIsAttackArea)
 		{
 			if (m_AniClipData.m_Root.TriggerEnter != null)
 			{
 				CDamagedObjAndEffType data = new CDamagedObjAndEffType();
 
-				data.Data = carg.m_AniClipData.m_Root;
+				data.Data = otherCalc.m_AniClipData.m_Root;
 				data.EffectType = m_AniClipData.m_ColliderEffectType;
 
 				AttackTriggerEnterValues obj = new AttackTriggerEnterValues();
 				obj.atackerID = m_AniClipData.m_UID;
-				obj.defenderID = carg.m_AniClipData.m_Root.m_UID;
+				obj.defenderID = otherCalc.m_AniClipData.m_Root.m_UID;
 				obj.attackerAttackID = m_AniClipData.m_ColliderID;
 
-				m_AniClipData.m_Root.AttackTriggerEnter(obj, data, carg.m_AniClipData.m_Root.name);
+				m_AniClipData.m_Root.AttackTriggerEnter(obj, data, otherCalc.m_AniClipData.m_Root.name);
 			}
 		}
 	}
