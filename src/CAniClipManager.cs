@@ -449,7 +449,7 @@ public class CAniClipManager : MonoBehaviour
 		int clipCnt = file.File.ReadInt32();//액션 개수
 
 		int clipStartIdx = 0;
-		int clipEndIdx = 0;
+		int bytesToSkip = 0;
 		bool bIsFindedClipIdx = false;
 
 		// Sums the byte sizes of the entries before the requested name. With sizes 10, 20 and 30
@@ -468,13 +468,13 @@ public class CAniClipManager : MonoBehaviour
 				int size = file.File.ReadInt32();
 
 				if(!bIsFindedClipIdx)
-					clipEndIdx += size;
+					bytesToSkip += size;
 			}
 			// When the given name is found, only that one clip is read, because the loop runs from
 			// clipStartIdx to clipStartIdx + 1; otherwise every clip is read.
 			if (bIsFindedClipIdx)
 			{
-				file.File.ReadBytes(clipEndIdx);
+				file.File.ReadBytes(bytesToSkip);
 				clipCnt = clipStartIdx + 1;
 			}
 		}
