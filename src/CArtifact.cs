@@ -279,7 +279,7 @@ public class CArtifactBoots : CArtifactBase
 
     public override int GetMoveSpeed()
     {
-        return (int)(m_Level * (5) );
+        return m_Level * 5;
     }
 }
 public class CArtifactScale : CArtifactBase
