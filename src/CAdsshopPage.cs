@@ -75,7 +75,7 @@ public class CAdsItem : MonoBehaviour
         switch(m_Idx)
         {
             case 0:
-                CPopupManager.Instance.ShowBox((CGearInfo.eGearType)Random.Range(0, 4));
+                CPopupManager.Instance.ShowBox((CGearInfo.eGearType)Random.Range(0, (int)CGearInfo.eGearType.GEAR_TYPE_END));
             break;
             case 1:
               CPetInfo info = CItemFactory.CreatePet();
