@@ -42,7 +42,7 @@ public class CBossItem : MonoBehaviour
         m_Info = CGameInfo.Instance.m_BossJourneyList[m_Idx];
         // m_Level holds the chapter that opens this boss, not the player's upgrade level. It sets
         // the maximum HP.
-        m_Level = CResourceManager.Instance["boss"].ToInt(((object)m_Idx).ToString(), "openchapter");
+        m_Level = CResourceManager.Instance["boss"].ToInt(m_Idx.ToString(), "openchapter");
         m_MaxHP = CDataManager.GetBossHp(m_Level);
         // The cooldown table value is in hours and is converted to milliseconds here. Invalidate
         // recomputes it with the level discount applied.
