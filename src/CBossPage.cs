@@ -97,8 +97,7 @@ public class CBossItem : MonoBehaviour
                     // Upgrading is offered only during the cooldown and only below the level 20
                     // cap.
                     m_UpgradeBtn.gameObject.SetActive(m_Info.m_Level < 20);
-                    string st = string.Format("{0} : {1:D2} : {2:D2}", mytime.Hour.ToString(), mytime.Min, mytime.Sec);
-                    m_RemainTimeLabel.text = st;
+                    m_RemainTimeLabel.text = string.Format("{0} : {1:D2} : {2:D2}", mytime.Hour.ToString(), mytime.Min, mytime.Sec);
                 }
             }
         }
