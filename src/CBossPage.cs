@@ -103,8 +103,8 @@ public class CBossItem : MonoBehaviour
         }
 
         // The HP bar and text update every tick, whether or not the boss is open.
-        double ff = (double)m_Info.m_CurHp / (double)m_MaxHP;
-        m_Scrollbar.Value = (float)ff;
+        double hpRatio = (double)m_Info.m_CurHp / (double)m_MaxHP;
+        m_Scrollbar.Value = (float)hpRatio;
         m_HpText.text = m_Info.m_CurHp.ToString() + "/" + m_MaxHP;
     }
     public void Invalidate()
