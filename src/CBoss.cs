@@ -32,7 +32,7 @@ public class CBoss : CEnemyBase
             }
             // Picks one of the first four gear types; epic and rare tiers give gear 90% of the
             // time and a ring 10%.
-            CGearInfo.eGearType gtype = (CGearInfo.eGearType)UnityEngine.Random.Range(0, 4);
+            CGearInfo.eGearType gtype = (CGearInfo.eGearType)UnityEngine.Random.Range(0, (int)CGearInfo.eGearType.GEAR_TYPE_END);
             if (UnityEngine.Random.Range(0, 100) < 90)
             {
                 var gear = CItemFactory.CreateItem(gtype, CGameInfo.eGrade.EPIC, m_Level);
@@ -50,7 +50,7 @@ public class CBoss : CEnemyBase
         {
             if (UnityEngine.Random.Range(0, 100) < 90)
             {
-                CGearInfo.eGearType gtype = (CGearInfo.eGearType)UnityEngine.Random.Range(0, 4);
+                CGearInfo.eGearType gtype = (CGearInfo.eGearType)UnityEngine.Random.Range(0, (int)CGearInfo.eGearType.GEAR_TYPE_END);
                 var gear = CItemFactory.CreateItem(gtype, CGameInfo.eGrade.RARE, m_Level);
                 CPopupManager.Instance.ShowGetItem(gear);
                 CGameInfo.Instance.AddGear(gear);
@@ -64,7 +64,7 @@ public class CBoss : CEnemyBase
         }
         else
         {
-            CGearInfo.eGearType gtype = (CGearInfo.eGearType)UnityEngine.Random.Range(0, 4);
+            CGearInfo.eGearType gtype = (CGearInfo.eGearType)UnityEngine.Random.Range(0, (int)CGearInfo.eGearType.GEAR_TYPE_END);
             var gear = CItemFactory.CreateItem(gtype, CGameInfo.eGrade.NORMAL, m_Level);
             CPopupManager.Instance.ShowGetItem(gear);
             CGameInfo.Instance.AddGear(gear);
