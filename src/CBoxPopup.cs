@@ -33,7 +33,7 @@ public class CBoxPopup : CPopupBase
 			grade = CGameInfo.eGrade.UNIQUE;
         }
 
-		m_GearInfo = CItemFactory.CreateItem((CGearInfo.eGearType)Random.Range(0, 4), grade, CGameInfo.Instance.MaxOpendMapIdx + 1);
+		m_GearInfo = CItemFactory.CreateItem((CGearInfo.eGearType)Random.Range(0, (int)CGearInfo.eGearType.GEAR_TYPE_END), grade, CGameInfo.Instance.MaxOpendMapIdx + 1);
 		SetData();
 		base.Show();
 	}
