@@ -64,7 +64,7 @@ public class CChapterSelectPopup : CPopupBase
 
 	public void Invalidate()
 	{
-		int par = ((int)(m_CurIdx / CConstValues.CountForChangeTheme) % 5);
+		int par = ((m_CurIdx / CConstValues.CountForChangeTheme) % 5);
 		m_NameText.text = "CHAPTER " + (m_CurIdx + 1) + " <" + themename[par] + ">";
 		m_Icon.overrideSprite = Resources.Load<Sprite>("UI/etc/mapicon" + par);
     }
