@@ -9,7 +9,7 @@ public class CChatPopup : CPopupBase
 
 	void Awake()
 	{
-		webViewObject = (WebViewObject)gameObject.GetComponent<WebViewObject>();
+		webViewObject = gameObject.GetComponent<WebViewObject>();
 	}
 
 	// Use this for initialization
