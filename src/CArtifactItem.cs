@@ -192,8 +192,7 @@ public class CArtifactItem : MonoBehaviour
 
 
         // Needs as many runes as the upgrade deduction; evolution has a flat cost of 20.
-        bool ret = (CGameInfo.Instance[CGameInfo.eGoodsType.RUNE] >= (m_Data.m_Level * 10));
-        SetUpgrade(ret);
+        SetUpgrade(CGameInfo.Instance[CGameInfo.eGoodsType.RUNE] >= (m_Data.m_Level * 10));
 
 
         SetEvolution((CGameInfo.Instance[CGameInfo.eGoodsType.RUNE] >= 20));
