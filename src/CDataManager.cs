@@ -262,7 +262,7 @@ public class CDataManager
         switch (type)
         {
             case CGameInfo.eSkillType.ATTACK:
-                return (int)((AttackAmount(level + 1, 0)) - (AttackAmount(level, 0)));
+                return AttackAmount(level + 1, 0) - AttackAmount(level, 0);
             case CGameInfo.eSkillType.DEFENCE:
                 return 3;
             case CGameInfo.eSkillType.CRITICAL:
