@@ -337,10 +337,7 @@ public class CDataManager
 
     static public int GetGearCostume(CGearInfo gear)
     {
-        int result = 0;
-        result = CResourceManager.Instance[gear.m_Type.ToString()].ToInt(gear.m_Idx.ToString(),"idx");
-
-        return result;
+        return CResourceManager.Instance[gear.m_Type.ToString()].ToInt(gear.m_Idx.ToString(),"idx");
     }
 
     static public string GetPetName(CPetInfo pet)
