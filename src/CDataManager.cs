@@ -291,7 +291,7 @@ public class CDataManager
     static public int GetResurrectionPoint(int point)
     {
         int stack = 1000;
-        int stack1 = point % 1000;
+        int remainder = point % 1000;
         int result = 0;
         if (point < 500) return point;
 
@@ -310,7 +310,7 @@ public class CDataManager
             ++i;
         }
        
-        return (stack1 * i) + result;
+        return (remainder * i) + result;
     }
 
     /// <summary>
