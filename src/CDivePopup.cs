@@ -97,13 +97,13 @@ public class CDivePopup : CPopupBase
         m_Labels[idx].text = "chapter " + (CGameInfo.Instance.CurMapIdx + 1);
 	}
 
-	public void PlusMoney(int gem)
+	public void PlusMoney(int money)
 	{
 		if (m_bIsShow == false)
 			return;
 
 		int idx = 1;
-		m_Values[idx] += gem;
+		m_Values[idx] += money;
 		m_Labels[idx].text = "gold : " + m_Values[idx];
 	}
 
@@ -117,23 +117,23 @@ public class CDivePopup : CPopupBase
 		m_Labels[idx].text = "gem : " + m_Values[idx];
 	}
 
-	public void PlusRune(int gem)
+	public void PlusRune(int rune)
 	{
 		if (m_bIsShow == false)
 			return;
 
 		int idx = 3;
-		m_Values[idx] += gem;
+		m_Values[idx] += rune;
 		m_Labels[idx].text = "rune : " + m_Values[idx];
 	}
 
-	public void PlusStone(int gem)
+	public void PlusStone(int stone)
 	{
 		if (m_bIsShow == false)
 			return;
 
 		int idx = 4;
-		m_Values[idx] += gem;
+		m_Values[idx] += stone;
 		m_Labels[idx].text = "stone : " + m_Values[idx];
 	}
 
