@@ -143,11 +143,11 @@ public class CEffectManager : MonoBehaviour
     }
     public void CreateParticleEffect(Vector2 pos, string key)
     {
-        // While the dive popup is shown, or option 3 is on, no effect is shown, and the pool index
+        // While the dive popup is shown, or low mode is on, no effect is shown, and the pool index
         // does not advance.
         if (CDivePopup.m_bIsShow == true)
             return;
-        if (CGameInfo.Instance.m_GameOptions[3] == true)
+        if (CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.LOWMODE] == true)
             return;
 
         CHeroParticle particle = m_ParticleEffectDic[key][m_CurParticleEffectNumber[key]];
@@ -161,7 +161,7 @@ public class CEffectManager : MonoBehaviour
     {
         if (CDivePopup.m_bIsShow == true)
             return;
-        if (CGameInfo.Instance.m_GameOptions[3] == true)
+        if (CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.LOWMODE] == true)
             return;
 
         m_DamageNumberList[m_CurDamageNumberMakeNumber].CreateMyDamageFont(pos, num, speed);
@@ -174,7 +174,7 @@ public class CEffectManager : MonoBehaviour
     {
         if (CDivePopup.m_bIsShow == true)
             return;
-        if (CGameInfo.Instance.m_GameOptions[3] == true)
+        if (CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.LOWMODE] == true)
             return;
 
         m_DamageNumberList[m_CurDamageNumberMakeNumber].Create(pos, num, type);
