@@ -72,7 +72,7 @@ public class CEnemyBase : CObjectBase
     public virtual void SetHpByHp(int level, long hp)
     {
         m_Level = level;
-        double calhp = (double)(100 - CGameInfo.Instance.GetStat(CGameInfo.eStatType.MOBWEAK))/ (100f);
+        double calhp = (100 - CGameInfo.Instance.GetStat(CGameInfo.eStatType.MOBWEAK))/ (100f);
         MaxHP = (long)(hp * calhp);
         m_AttackPower = (int)(CDataManager.GetMobAttackDamage(level, CDataManager.eMobType.SUPERATTACKER) * calhp);
     }
@@ -80,7 +80,7 @@ public class CEnemyBase : CObjectBase
      public virtual void SetHpByLevelAndType(int level, CDataManager.eMobType type)
     {
         m_Level = level;
-        double calhp = (double)(100 - CGameInfo.Instance.GetStat(CGameInfo.eStatType.MOBWEAK))/ (100f);
+        double calhp = (100 - CGameInfo.Instance.GetStat(CGameInfo.eStatType.MOBWEAK))/ (100f);
         MaxHP = (long)(CDataManager.GetMobHp(level, type)* calhp);
         m_AttackPower = (int)(CDataManager.GetMobAttackDamage(level, type) * calhp);
     }
