@@ -236,15 +236,15 @@ public class CEnemyBase : CObjectBase
     {
         // Coins scale with the map, double while the opened map index is under 1000 and gain
         // GOLDCHANCE percent, e.g. map 9 gives 30, then 60, then 90 at 50%.
-        int ntemp = (CGameInfo.Instance.CurMapIdx + 1) * 3;
+        int coin = (CGameInfo.Instance.CurMapIdx + 1) * 3;
 
         if (CGameInfo.Instance.OpenedMapIdx < 1000)
         {
-            ntemp *= 2;
+            coin *= 2;
         }
 
         var calvalue = CGameInfo.Instance.GetStat(CGameInfo.eStatType.GOLDCHANCE);
-        return ntemp + (int)(ntemp * calvalue / 100);
+        return coin + (int)(coin * calvalue / 100);
     }
 
     public void DieAtGameEnd() {
