@@ -10,7 +10,7 @@ public class CFellowInfo : CInfoBase
     public CFellowInfo(CFellowSubOption.eType type)
     {
         m_Type = type;
-        m_Idx = (int)Random.Range(0, 43);
+        m_Idx = Random.Range(0, 43);
         SetOption();
     }
 
