@@ -22,7 +22,7 @@ public class CFreeShopPopup : CPopupBase
 
 	void Awake()
 	{
-		CFreeShopPopup upgrade = Instance;
+		CFreeShopPopup instance = Instance;
 	}
 
 	// Use this for initialization
