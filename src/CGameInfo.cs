@@ -25,7 +25,7 @@ public class CGameInfo
 
     public List<CPetInfo> m_PetList = new List<CPetInfo>();
     public List<CFellowInfo> m_FellowList = new List<CFellowInfo>();
-    public List<CGearInfo>[] m_GearList = new List<CGearInfo>[5];
+    public List<CGearInfo>[] m_GearList = new List<CGearInfo>[(int)CGearInfo.eGearType.MAX];
 	public List<CRingInfo> m_RingList = new List<CRingInfo>();
     public List<CArtifactBase> m_ArtiList = new List<CArtifactBase>();
 
@@ -609,7 +609,7 @@ public class CGameInfo
         m_Stats[(int)eStatType.CHAPTERSKIP] = 1;
         m_Stats[(int)eStatType.CHAPTERSKIPRATE] = 10;
         // Only the item at index 0 of slots 0–3 counts, and only when it is flagged as equipped.
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < (int)CGearInfo.eGearType.GEAR_TYPE_END; ++i)
         {
             if (m_GearList[i].Count == 0 || !m_GearList[i][0].m_bIsEquiped)
             {
@@ -1279,7 +1279,7 @@ public class CGameInfo
         else
         {
             int idx = 0;
-            List<CGearInfo> headInfo = m_GearList[1];
+            List<CGearInfo> headInfo = m_GearList[(int)CGearInfo.eGearType.HEAD];
             if (headInfo.Count > 0 && headInfo[0].m_bIsEquiped)
             {
                 idx = headInfo[0].CostumeIdx;
