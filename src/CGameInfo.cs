@@ -1146,13 +1146,13 @@ public class CGameInfo
         SetHeroStat();
     }
 
-    public void EquipFellow(CFellowInfo gear)
+    public void EquipFellow(CFellowInfo fellow)
     {
         m_FellowList[0].m_bIsEquiped = false;
-        m_FellowList.Remove(gear);
-        m_FellowList.Insert(0, gear);
-        gear.m_bIsEquiped = true;
-        CPartyManager.Instance.SetFellow(gear);
+        m_FellowList.Remove(fellow);
+        m_FellowList.Insert(0, fellow);
+        fellow.m_bIsEquiped = true;
+        CPartyManager.Instance.SetFellow(fellow);
 
         SetHeroStat();
     }
