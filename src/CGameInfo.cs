@@ -1264,8 +1264,7 @@ public class CGameInfo
     {       
         // COOLTIME is a percent reduction. For example, a time of 10 with 20 gives 8. The
         // reduction is capped at MaxCoolTime in SetHeroStat.
-        double str = time - time * GetStat(eStatType.COOLTIME) / 100;
-        return (float)str;
+        return (float)(time - time * GetStat(eStatType.COOLTIME) / 100);
     }
 
     public void SetHead()
