@@ -17,8 +17,7 @@ public class CGoogleManager : MonoBehaviour
     {
         get
         {
-            bool bIs = m_Instance == null;
-            if (bIs)
+            if (m_Instance == null)
             {
                 GameObject go = new GameObject("GoogleManager");
                 m_Instance = go.AddComponent<CGoogleManager>();
@@ -240,7 +239,7 @@ public class CGoogleManager : MonoBehaviour
     {
         long gem = CGameInfo.Instance[CGameInfo.eGoodsType.GEM];
         long rune = CGameInfo.Instance[CGameInfo.eGoodsType.RUNE];
-        long hashedrune = CGameInfo.Instance[CGameInfo.eGoodsType.ENHANCESTONE];
+        long stone = CGameInfo.Instance[CGameInfo.eGoodsType.ENHANCESTONE];
 
         CGameInfo.Instance.ChangeData(result);
 
@@ -251,7 +250,7 @@ public class CGoogleManager : MonoBehaviour
         if(CGameInfo.Instance[CGameInfo.eGoodsType.RUNE] >= 0)
             CGameInfo.Instance[CGameInfo.eGoodsType.RUNE] = rune;
         if(CGameInfo.Instance[CGameInfo.eGoodsType.ENHANCESTONE] >= 0)
-            CGameInfo.Instance[CGameInfo.eGoodsType.ENHANCESTONE] = hashedrune;
+            CGameInfo.Instance[CGameInfo.eGoodsType.ENHANCESTONE] = stone;
 
         // NewGame is called only after the data and the kept currencies are in place, so the
         // restarted game sees the merged state.
