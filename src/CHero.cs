@@ -601,7 +601,7 @@ public class CHero : CObjectBase {
                     if (CPartyManager.Instance.m_AngleCoolTime == 0)
                     {
                         HP = MaxHP;
-                        if (!CGameInfo.Instance.m_GameOptions[3])
+                        if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.LOWMODE])
                             m_HpUp.PlayAtZero();
                         CSoundManager.Instance.PlayEffect(CSoundManager.eEfSndType.EST_POTION);
 
@@ -613,7 +613,7 @@ public class CHero : CObjectBase {
                     if (CPartyManager.Instance.m_AngleCoolTime == 0)
                     {
                         HP = MaxHP;
-                        if (!CGameInfo.Instance.m_GameOptions[3])
+                        if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.LOWMODE])
                             m_HpUp.PlayAtZero();
                         CSoundManager.Instance.PlayEffect(CSoundManager.eEfSndType.EST_POTION);
 
@@ -872,7 +872,7 @@ public class CHero : CObjectBase {
 
     public virtual void SuperPotionUse()
     {
-        if (!CGameInfo.Instance.m_GameOptions[3])
+        if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.LOWMODE])
             m_SuperPower.PlayAtZero();
 
         m_CalList[0].Start();
@@ -891,7 +891,7 @@ public class CHero : CObjectBase {
     public void PotionUse()
     {
         double potion = CGameInfo.Instance.GetStat(CGameInfo.eStatType.POTIONEFFICIENCY);
-        if (!CGameInfo.Instance.m_GameOptions[3])
+        if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.LOWMODE])
             m_HpUp.PlayAtZero();
         // POTIONEFFICIENCY is a percent of a 30% MaxHP heal: 100 restores 30% of MaxHP, capped at
         // MaxHP.
