@@ -237,14 +237,14 @@ public class CHero : CObjectBase {
     {
         m_ObjType = CObjectBase.eObjType.HERO;
 
-        GameObject aBar = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefab/etc/herohpara"));
+        GameObject aBar = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/etc/herohpara"));
         aBar.name = "hero bar";
         aBar.transform.SetParent(gameObject.transform);
 
         m_Hpbar = aBar.GetComponent<CHpBar>();
         m_Hpbar.vPos = new Vector2(-9950, -20);
         
-        GameObject aSbar = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefab/etc/superPowerBar"));
+        GameObject aSbar = GameObject.Instantiate(Resources.Load<GameObject>("Prefab/etc/superPowerBar"));
         aSbar.name = "hero sbar";
         aSbar.transform.SetParent(gameObject.transform);
         m_SuperBar = aSbar.GetComponent<CSuperBar>();
