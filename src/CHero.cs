@@ -483,13 +483,13 @@ public class CHero : CObjectBase {
         if (m_Action == eAction.DIE)
             return;
 
-        float aheroSpeed = 0;
+        float aTargetX = 0;
 
         //카메라의 움직임과 영웅의 움직임만큼
-        aheroSpeed = hero.xPos - gapWithHero;
+        aTargetX = hero.xPos - gapWithHero;
 
         // 그리고 자신의 속도(영웅이 가속일땐 계속 따라간다)
-        float itThisFrameSpeed = aheroSpeed - m_CurPos.x;
+        float itThisFrameSpeed = aTargetX - m_CurPos.x;
         double aMoveSpeed = (CGameInfo.Instance.GetSpeed(bIsSuper) + itThisFrameSpeed) * Time.deltaTime;
 
         xPos -= (float)aMoveSpeed;
