@@ -60,7 +60,7 @@ public class CGemItem : MonoBehaviour
         CGearInfo.eGearType type = CGearInfo.eGearType.ARMOR;
         if(m_Type == etype.ALL)
         {
-            type = (CGearInfo.eGearType)Random.Range(0, 4);
+            type = (CGearInfo.eGearType)Random.Range(0, (int)CGearInfo.eGearType.GEAR_TYPE_END);
         }
         else
         {
