@@ -36,9 +36,9 @@ public class CHomePage : CMainPageBase
         {
             // Lays the labels out in columns of 16, 290 apart, with rows 25 apart. For example,
             // i=17 goes to column 1, row 1: (0, 158).
-            int lineCount = i / 16;
-            int layer = i % 16;
-            m_Texts[i].transform.localPosition = new Vector3(-290 + lineCount * 290, 183 - layer * 25);
+            int column = i / 16;
+            int row = i % 16;
+            m_Texts[i].transform.localPosition = new Vector3(-290 + column * 290, 183 - row * 25);
         }
     }
     public override void Invalidate()
