@@ -43,8 +43,7 @@ public class CItemFactory
         if (level < 1)
             level = 1;
 
-        CGearInfo item = new CGearInfo(type, grade, level, (level / 10) + 1);
-        return item;
+        return new CGearInfo(type, grade, level, (level / 10) + 1);
     }
 
     /// <summary>
@@ -124,8 +123,7 @@ public class CItemFactory
                     CPetOptionBase.ePetOption type = (CPetOptionBase.ePetOption)UnityEngine.Random.Range((int)CPetOptionBase.ePetOption.AGILITY, (int)CPetOptionBase.ePetOption.SPEED + 1);
                     if (opt.m_Type != type)
                     {
-                        CPetOptionBase opt2 = CPetOptionFactory.Create(type);
-                        pet.m_Options.Add(opt2);
+                        pet.m_Options.Add(CPetOptionFactory.Create(type));
                         break;
                     }
                 }
@@ -157,8 +155,7 @@ public class CItemFactory
                     CPetOptionBase.ePetOption type = (CPetOptionBase.ePetOption)UnityEngine.Random.Range((int)CPetOptionBase.ePetOption.AGILITY, (int)CPetOptionBase.ePetOption.SPEED + 1);
                     if (opt.m_Type != type)
                     {
-                        CPetOptionBase opt2 = CPetOptionFactory.Create(type);
-                        pet.m_Options.Add(opt2);
+                        pet.m_Options.Add(CPetOptionFactory.Create(type));
                         break;
                     }
                 }
@@ -207,8 +204,7 @@ public class CItemFactory
                         CPetOptionBase.ePetOption type = (CPetOptionBase.ePetOption)UnityEngine.Random.Range((int)CPetOptionBase.ePetOption.AGILITY, (int)CPetOptionBase.ePetOption.SPEED + 1);
                         if (opt.m_Type != type)
                         {
-                            CPetOptionBase opt2 = CPetOptionFactory.Create(type);
-                            pet.m_Options.Add(opt2);
+                            pet.m_Options.Add(CPetOptionFactory.Create(type));
                             break;
                         }
                     }
