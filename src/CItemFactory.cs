@@ -14,7 +14,7 @@ public class CItemFactory
     {
         while (true)
         {
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < (int)CFellowSubOption.eType.MAX; i++)
             {
                 if (UnityEngine.Random.Range(0, 99) < 10)
                     return new CFellowInfo((CFellowSubOption.eType)i);
@@ -250,7 +250,7 @@ public class CItemFactory
         else if (rand < CConstValues.EpicChance || forceEpic)
         {
             // Vibration is skipped when game option slot 4 is set.
-            if (!CGameInfo.Instance.m_GameOptions[4])
+            if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.VIB])
                 Handheld.Vibrate();
 
             CGameInfo.Instance.m_NotEpicPetCount = 0;
