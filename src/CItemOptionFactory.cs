@@ -17,7 +17,7 @@ public class CItemOptionFactory
 		}
 		// Walks option ids 13 to 19 in order, each with a 50% chance, so earlier ids are picked
 		// far more often; the odds of reaching id 19 without a hit are 1 in 128.
-		for (int i = 13; i <= 19; i++)
+		for (int i = (int)CItemSubOptionBase.eItemOption.STRONG; i <= (int)CItemSubOptionBase.eItemOption.THORNS; i++)
 		{
 			// Skips the id already used as the first option so an item never rolls the same option
 			// twice from this loop.
@@ -50,7 +50,7 @@ public class CItemOptionFactory
 	{
 		// Option ids 6 to 12 each get a 50% chance in order; GOLDCHANCE is used only if all seven
 		// rolls miss.
-		for (int i = 6; i <= 12; i++)
+		for (int i = (int)CItemSubOptionBase.eItemOption.POWER; i <= (int)CItemSubOptionBase.eItemOption.SPEED; i++)
 		{
 			if (UnityEngine.Random.Range(0, 100) < 50)
 			{
@@ -69,10 +69,10 @@ public class CItemOptionFactory
 		}
 		// Ids 1 to 5 each get a 10% chance, id 4 only 5%, so SUPER is the usual result when every
 		// roll misses.
-		for (int i = 1; i <= 5; i++)
+		for (int i = (int)CItemSubOptionBase.eItemOption.SUPER; i <= (int)CItemSubOptionBase.eItemOption.ONEKILL; i++)
 		{
 			int num = 10;
-			if (i == 4)
+			if (i == (int)CItemSubOptionBase.eItemOption.BLOODSUCKING)
 			{
 				num = 5;
 			}
