@@ -61,10 +61,10 @@ public class CKingsTreasure : CPopupBase
 
 	public static void OnMakeItemAutoSpider()
 	{
-		etype m_Type = (etype)Random.Range(0, 4);
+		etype type = (etype)Random.Range(0, 4);
 
 		string text = string.Empty;
-		int m_Cnt = 0;
+		int count = 0;
 		CGameInfo.eGrade grade = CGameInfo.eGrade.NORMAL;
 
 		int randomValue = Random.Range(0, 10000);
@@ -86,19 +86,19 @@ public class CKingsTreasure : CPopupBase
 			grade = CGameInfo.eGrade.RARE;
 		}
 
-		switch (m_Type)
+		switch (type)
 		{
 			case etype.GOLD:
-				m_Cnt = (int)((CGameInfo.Instance.OpenedMapIdx + 1) * Random.Range(50, 100) * CGameInfo.Instance.GetStat(CGameInfo.eStatType.GOLDCHANCE) / 100.0);
-				CGameInfo.Instance[CGameInfo.eGoodsType.MONEY] += m_Cnt;
+				count = (int)((CGameInfo.Instance.OpenedMapIdx + 1) * Random.Range(50, 100) * CGameInfo.Instance.GetStat(CGameInfo.eStatType.GOLDCHANCE) / 100.0);
+				CGameInfo.Instance[CGameInfo.eGoodsType.MONEY] += count;
 				break;
 			case etype.GEM:
-				m_Cnt = 2;
-				CGameInfo.Instance[CGameInfo.eGoodsType.GEM] += m_Cnt;
+				count = 2;
+				CGameInfo.Instance[CGameInfo.eGoodsType.GEM] += count;
 				break;
 			case etype.RUNE:
-				m_Cnt = 1;
-				CGameInfo.Instance[CGameInfo.eGoodsType.RUNE] += m_Cnt;
+				count = 1;
+				CGameInfo.Instance[CGameInfo.eGoodsType.RUNE] += count;
 				break;
 			case etype.ITEM:
 				int rand = Random.Range(0, 5);
