@@ -71,13 +71,13 @@ public class CKingsTreasure : CPopupBase
 
 		if (randomValue < CConstValues.UniqueChance)
 		{
-			if (!CGameInfo.Instance.m_GameOptions[4])
+			if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.VIB])
 				Handheld.Vibrate();
 			grade = CGameInfo.eGrade.UNIQUE;
         }
 		else if (randomValue < CConstValues.EpicChance)
 		{
-			if (!CGameInfo.Instance.m_GameOptions[4])
+			if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.VIB])
 				Handheld.Vibrate();
 			grade = CGameInfo.eGrade.EPIC;
         }
@@ -139,7 +139,7 @@ public class CKingsTreasure : CPopupBase
 		}
 		else if (randomValue < CConstValues.EpicChance)
 		{
-			if (!CGameInfo.Instance.m_GameOptions[4])
+			if (!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.VIB])
                 Handheld.Vibrate();
             grade = CGameInfo.eGrade.EPIC;
 		}
