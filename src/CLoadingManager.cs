@@ -38,7 +38,7 @@ public class CLoadingManager : MonoBehaviour
         Screen.SetResolution(720, 1280, true);
         m_Version.text = CConstValues.VERSION + "";
         CGameManager.m_bIsFromLoadingScene = true;
-        Screen.sleepTimeout = (-1);
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         CSoundManager.Instance.Init();
         bool b = CGameInfo.Instance.Init();
         if (!b)
