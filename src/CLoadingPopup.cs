@@ -45,8 +45,8 @@ public class CLoadingPopup : MonoBehaviour
 				Hide();
 			}
 
-			int temp = (int)(m_Time / 0.3f) % (str.Length);
-			m_Text.text = str.Remove(str.Length - temp);
+			int trimCount = (int)(m_Time / 0.3f) % (str.Length);
+			m_Text.text = str.Remove(str.Length - trimCount);
 		}
 	}
 
