@@ -90,8 +90,7 @@ public class CMapBuilder : MonoBehaviour
 		// Passes the old theme and old map index before they are overwritten below.
 		CMapDataManager.Instance.CreateMap(this.m_Theme, mapidx, this.m_MapIdx);
 		// The theme advances once every CountForChangeTheme maps and cycles through five themes.
-		int theme = mapidx / CConstValues.CountForChangeTheme % 5;
-		this.m_Theme = theme;
+		this.m_Theme = mapidx / CConstValues.CountForChangeTheme % 5;
 		this.m_MapIdx = mapidx;
 	}
 
