@@ -20,8 +20,7 @@ public class CMapObject : MonoBehaviour {
             {
                 // A tile that scrolls one width past the left edge jumps ahead by the strip's full
                 // length; for example width 100 and count 4 move x = -100 to 300.
-                float subtract = m_SpriteWidth * m_ObjCount + m_CurPos.x;
-                m_CurPos.x = subtract;
+                m_CurPos.x = m_SpriteWidth * m_ObjCount + m_CurPos.x;
             }
 
             transform.position = m_CurPos;
