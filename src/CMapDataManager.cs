@@ -141,7 +141,7 @@ public class CMapDataManager : MonoBehaviour {
 		m_BossArray [theme].m_Hpbar = m_MobHpBarList [0];
 		m_BossArray [theme].m_Anim.Play (0, CAniClipManager.RepeatType.REPEAT_FOREAVER, (System.Action<string>)null);
 		m_BossArray [theme].vPos = new Vector2 (bosspos, CGameManager.AnchorPosY);
-		int level = CResourceManager.Instance ["boss"].ToInt ((idx.ToString ()).ToString (), "openchapter");
+		int level = CResourceManager.Instance ["boss"].ToInt (idx.ToString (), "openchapter");
 		// An hp of zero means no saved hp, so the boss starts at the full value for its level.
 		if(hp==0)hp = CDataManager.GetBossHp (level);
 		m_BossArray [theme].SetHpByHp (level + 1, hp);
