@@ -179,14 +179,14 @@ public class CPopupManager : MonoBehaviour
     {
         // Index 2 is BOXPOPUP. These shows remove an earlier entry first, so repeat calls list
         // the popup once.
-        m_Items[2].ShowBox(type);
+        m_Items[(int)eType.BOXPOPUP].ShowBox(type);
         m_ShowPopup.Remove(m_Items[(int)eType.BOXPOPUP]);
         m_ShowPopup.Add(m_Items[(int)eType.BOXPOPUP]);
         m_Controller.enabled = true;
     }
     public void ShowBox(CGearInfo gear)
     {
-        m_Items[2].ShowBox(gear);
+        m_Items[(int)eType.BOXPOPUP].ShowBox(gear);
         m_ShowPopup.Remove(m_Items[(int)eType.BOXPOPUP]);
         m_ShowPopup.Add(m_Items[(int)eType.BOXPOPUP]);
         m_Controller.enabled = true;
