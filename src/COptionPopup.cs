@@ -28,14 +28,14 @@ public class COptionPopup : CPopupBase
         CGameInfo.Instance.m_GameOptions[idx] = m_Toggles[idx].isOn;
 
         // Option 5 also refreshes the head through SetHead.
-        if (idx == 5)
+        if (idx == (int)CGameInfo.eOption.HELMET)
         {
             CGameInfo.Instance.SetHead();
         }
 
         // Option 2 is stored inverted as a mute flag: on stops the music, off restarts the current
         // map theme's BGM.
-        if( idx== 2)
+        if( idx== (int)CGameInfo.eOption.BGM)
         {
             if(!CGameInfo.Instance.m_GameOptions[idx])
                 CSoundManager.Instance.PlayBGM(CMapBuilder.Instance.m_Theme);
