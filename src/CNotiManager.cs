@@ -91,7 +91,7 @@ public class CNotiManager : MonoBehaviour {
     /// </summary>
     public static void AddNoti(int id, string title, string body, string ticker, long delay)
     {
-        if (CGameInfo.Instance.m_GameOptions[0])
+        if (CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.PUSH])
         {
             return;
         }
@@ -117,7 +117,7 @@ public class CNotiManager : MonoBehaviour {
 
     public static void AddNoti(int id, string title, string body, string ticker, int hour, int min, int sec)
     {
-        if (CGameInfo.Instance.m_GameOptions[0])
+        if (CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.PUSH])
         {
             return;
         }
