@@ -54,7 +54,7 @@ public class CPetItem : MonoBehaviour
         if (m_Data.m_SubOption != null)
             m_SpecialLabel.text = m_Data.m_SubOption.GetString();
         // Evolution is offered only for an unlocked UNIQUE pet at exactly 5 upgrades.
-        m_EvolutionBtn.gameObject.SetActive(!m_Data.m_bIsLocked && (m_Data.m_UpgradeCnt == 5) && m_Data.m_Grade == CGameInfo.eGrade.UNIQUE);
+        m_EvolutionBtn.gameObject.SetActive(!m_Data.m_bIsLocked && (m_Data.m_UpgradeCnt == CConstValues.MaxPetUpgradeNum) && m_Data.m_Grade == CGameInfo.eGrade.UNIQUE);
         m_SpecialLabel.gameObject.SetActive(m_Data.m_SubOption != null);
         m_NameLabel.text = CDataManager.GetNameWithGrade(CDataManager.GetPetName(m_Data), m_Data.m_Grade);
         m_NameLabel.text += " " + m_Data.m_UpgradeCnt.ToString() + "/5" ;
@@ -128,7 +128,7 @@ public class CPetItem : MonoBehaviour
         if (!m_BreakBtn.interactable)
             return;
         // Only grade value 3 and up asks for confirmation. Lower grades sell immediately.
-        if ((int)m_Data.m_Grade >= 3)
+        if (m_Data.m_Grade >= CGameInfo.eGrade.EPIC)
         {
             CPopupManager.Instance.ShowDebug(string.Format(CResourceManager.Instance["uistring"]["sellpetcaution"],
                 CDataManager.GetNameWithGrade(CDataManager.GetPetName(m_Data), m_Data.m_Grade)), OnSellOkCallback);
@@ -151,7 +151,7 @@ public class CPetItem : MonoBehaviour
             m_BreakBtn.interactable = !m_Data.m_bIsLocked;
         }
         // Locking hides the evolve button, and unlocking can bring it back.
-        m_EvolutionBtn.gameObject.SetActive(!m_Data.m_bIsLocked && (m_Data.m_UpgradeCnt == 5) && m_Data.m_Grade == CGameInfo.eGrade.UNIQUE);
+        m_EvolutionBtn.gameObject.SetActive(!m_Data.m_bIsLocked && (m_Data.m_UpgradeCnt == CConstValues.MaxPetUpgradeNum) && m_Data.m_Grade == CGameInfo.eGrade.UNIQUE);
     }
 
     public void OnUpgradeBtnClick()
