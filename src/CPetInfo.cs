@@ -35,7 +35,7 @@ public class CPetInfo : CInfoBase
     public void SetEvolution()
     {
         m_SubOption =
-            CPetEvoOption.Create((CPetEvoOption.eType)UnityEngine.Random.Range(0, 15), 0);
+            CPetEvoOption.Create((CPetEvoOption.eType)UnityEngine.Random.Range(0, (int)CPetEvoOption.eType.MAX), 0);
     }
 
     public override void Load(BinaryReader fp)
