@@ -177,14 +177,14 @@ public class CPartyManager : MonoBehaviour
         {
             // Position and facing are saved first because DestroyImmediate removes the old pet
             // before the new one can read them.
-            Vector2 temp = m_Pet.vPos;
-            CObjectBase.eDirection temp2 = m_Pet.Direction;
+            Vector2 oldPos = m_Pet.vPos;
+            CObjectBase.eDirection oldDirection = m_Pet.Direction;
             m_Pet.SetParticle(CGameInfo.eGrade.NORMAL);
             DestroyImmediate(m_Pet.gameObject);
             m_Pet = CPet.CreatePet(pet.m_Idx);
             m_Pet.m_Anim.SetFxExceptPart("effect", pet.m_FxType, true);
-            m_Pet.vPos = temp;
-            m_Pet.Direction = temp2;
+            m_Pet.vPos = oldPos;
+            m_Pet.Direction = oldDirection;
         }
         else if (m_Pet.m_Data.m_FxType != pet.m_FxType)
         {
