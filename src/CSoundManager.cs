@@ -12,7 +12,7 @@ public class CSoundManager : MonoBehaviour
             {
                 GameObject temp = new GameObject("SoundManager");
                 // Created on demand, with no audio clips or sources until Init runs.
-                m_Instance = temp.AddComponent<CSoundManager>() as CSoundManager;
+                m_Instance = temp.AddComponent<CSoundManager>();
             }
             return m_Instance;
         }
