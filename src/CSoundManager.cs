@@ -46,13 +46,13 @@ public class CSoundManager : MonoBehaviour
         // Effects and music are muted while the dive popup is open; option 1 turns effects off and
         // option 2 turns music off.
         if (CDivePopup.m_bIsShow) return;
-        if(!CGameInfo.Instance.m_GameOptions[1])		
+        if(!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.EFFECTSND])		
         m_EffDevice.PlayOneShot(m_EffCLIP[(int)sndIdx]);
 	}
     public void PlayBGM(int theme)
 	{
         if (CDivePopup.m_bIsShow) return;
-        if(!CGameInfo.Instance.m_GameOptions[2])
+        if(!CGameInfo.Instance.m_GameOptions[(int)CGameInfo.eOption.BGM])
         {
             m_BGMDevice.Stop();
             m_BGMDevice.loop = true;
