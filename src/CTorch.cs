@@ -39,7 +39,7 @@ public class CTorch : MonoBehaviour
         if (m_bIsHeroInMyArea == false && bIsInMyArea)
         {
             // Game option 3 suppresses the flame when the hero enters, but leaving still stops it.
-            if (CGameInfo.Instance.m_GameOptions[ 3 ] == false)
+            if (CGameInfo.Instance.m_GameOptions[ (int)CGameInfo.eOption.LOWMODE ] == false)
                 m_Torch.Play();
                 
             bIsHeroTorch = true;
