@@ -31,13 +31,13 @@ public class CFellow : CHero
         if (m_Info == null)
             return;
 
-        float aheroSpeed = 0;
+        float aTargetX = 0;
 
         //카메라의 움직임과 영웅의 움직임만큼
-        aheroSpeed = hero.xPos - gapWithHero;
+        aTargetX = hero.xPos - gapWithHero;
 
         // 그리고 자신의 속도(영웅이 가속일땐 계속 따라간다)
-        float itThisFrameSpeed = aheroSpeed - m_CurPos.x;
+        float itThisFrameSpeed = aTargetX - m_CurPos.x;
         // Uses the SPEED stat directly rather than GetSpeed(bIsSuper), so the fellow's drift
         // ignores the super boost.
         double aMoveSpeed = (CGameInfo.Instance.GetStat(CGameInfo.eStatType.SPEED) + itThisFrameSpeed) * Time.deltaTime;
