@@ -71,7 +71,7 @@ public class CPartyManager : MonoBehaviour
             }
         }
 
-		GameObject heroMark = Instantiate(m_HeroMarkPrefab) as GameObject;
+		GameObject heroMark = Instantiate(m_HeroMarkPrefab);
 		// The mark is parented to slot 0, so it follows the hero even after a tag switch makes the
 		// fellow leader.
 		heroMark.transform.SetParent(m_Heros[0].transform);
