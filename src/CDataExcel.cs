@@ -119,7 +119,7 @@ public class CDataExcel
     /// <summary>
     /// Reads the cell as an unsigned 32-bit value and widens it to double; negative text throws.
     /// </summary>
-    public double ToUint16(string key, string value)
+    public double ToUInt32(string key, string value)
     {
         if (m_StringList.Count <= 0)
             return 0;
