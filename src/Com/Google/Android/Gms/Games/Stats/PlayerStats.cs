@@ -9,8 +9,7 @@ namespace Com.Google.Android.Gms.Games.Stats
   public interface PlayerStats
   {
     /// <summary>
-    /// Returns the estimated number of minutes the player will play this game over the
-    /// next 90 days divided by 15 and rounded to the nearest integer.
+    /// Returns the player's average session length in minutes.
     /// </summary>
     /// <returns>the estimated value</returns>
     float getAverageSessionLength();

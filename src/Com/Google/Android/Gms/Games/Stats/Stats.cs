@@ -16,7 +16,7 @@ namespace Com.Google.Android.Gms.Games.Stats
     /// <param name="googleApiClient"> the client to use to load the player stats</param>
     /// <param name="forceReload"> if true, this call will clear any locally cached data and
     ///         attempt to fetch the latest data from the server.  This would commonly be used
-    ///         for something like a di refresh. Normally, you should set this to false and
+    ///         for something like a user-initiated refresh. Normally, you should set this to false and
     ///         simply call loadPlayerStats() when your app starts in order to take advantage
     ///         of the local cache and smooth out network usage. </param>
     /// <returns> PendingResult for the Stats_LoadPlayerStatsResult </returns>
