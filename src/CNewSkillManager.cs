@@ -97,7 +97,7 @@ public class CNewSkillManager : MonoBehaviour {
         if (m_Toogles[idx].interactable == false)
             return;
         
-        CGameInfo.Instance.m_bIsNewSkillUsing[1] = m_Toogles[1].isOn;
+        CGameInfo.Instance.m_bIsNewSkillUsing[idx] = m_Toogles[idx].isOn;
 		CGameInfo.Instance.SetHeroStat();
 	}
 	
@@ -107,7 +107,7 @@ public class CNewSkillManager : MonoBehaviour {
         if (m_Toogles[idx].interactable == false)
             return;
         
-        CGameInfo.Instance.m_bIsNewSkillUsing[2] = m_Toogles[2].isOn;
+        CGameInfo.Instance.m_bIsNewSkillUsing[idx] = m_Toogles[idx].isOn;
 		CGameInfo.Instance.SetHeroStat();
 	}
 	
@@ -117,7 +117,7 @@ public class CNewSkillManager : MonoBehaviour {
         if (m_Toogles[idx].interactable == false)
             return;
         
-        CGameInfo.Instance.m_bIsNewSkillUsing[3] = m_Toogles[3].isOn;
+        CGameInfo.Instance.m_bIsNewSkillUsing[idx] = m_Toogles[idx].isOn;
 		CGameInfo.Instance.SetHeroStat();
 	}
 	
@@ -127,7 +127,7 @@ public class CNewSkillManager : MonoBehaviour {
         if (m_Toogles[idx].interactable == false)
             return;
         
-        CGameInfo.Instance.m_bIsNewSkillUsing[4] = m_Toogles[4].isOn;
+        CGameInfo.Instance.m_bIsNewSkillUsing[idx] = m_Toogles[idx].isOn;
 		CGameInfo.Instance.SetHeroStat();
 	}
 }
