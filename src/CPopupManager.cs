@@ -177,8 +177,7 @@ public class CPopupManager : MonoBehaviour
     }
     public void ShowBox(CGearInfo.eGearType type)
     {
-        // Index 2 is BOXPOPUP. These shows remove an earlier entry first, so repeat calls list
-        // the popup once.
+        // These shows remove an earlier entry first, so repeat calls list the popup once.
         m_Items[(int)eType.BOXPOPUP].ShowBox(type);
         m_ShowPopup.Remove(m_Items[(int)eType.BOXPOPUP]);
         m_ShowPopup.Add(m_Items[(int)eType.BOXPOPUP]);
